@@ -1,0 +1,36 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class CoinCount : MonoBehaviour {
+
+	/// <summary>
+	/// Count runs toward the real gold total by Increment each step, coloured up, down or normal.
+	/// </summary>
+	public Shop Gold;
+	public int Count;
+	public int Increment;
+	public Color PosColor;
+	public Color NegColor;
+	public Color NormColor;
+	// Use this for initialization
+	public void Start () {
+		Count = Gold.Coins;
+	}
+	// Update is called once per frame
+	public void FixedUpdate () {
+		if(Count < Gold.Coins){
+			guiText.material.color = PosColor;
+			// Increment must divide the gap evenly, e.g. a 100 gold gain with Increment 3 passes
+			// the total and then swings back and forth around it forever.
+			Count+= Increment;
+		}
+		if(Count > Gold.Coins){
+			guiText.material.color = NegColor;
+			Count-= Increment;
+		}
+		if(Count == Gold.Coins){
+			guiText.material.color = NormColor;
+		}
+		guiText.text = Count.ToString() + "g";
+	}
+}

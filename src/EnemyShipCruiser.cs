@@ -1,0 +1,237 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class EnemyShipCruiser : MonoBehaviour
+{
+	public GameObject player;
+
+	public Transform Waypoint1;
+
+	public Transform Waypoint2;
+
+	public Transform Waypoint3;
+
+	public Transform Waypoint4;
+
+	/// <summary>
+	/// Only values 1 to 4 select a waypoint; any other value leaves the patrol target as the
+	/// default rotation.
+	/// </summary>
+	public int currentWaypoint;
+
+	public GameObject Ship;
+
+	public Rigidbody CannonBall;
+
+	public Transform SideCannon1;
+
+	public Transform SideCannon2;
+
+	public Transform SideCannon3;
+
+	public Transform SideCannon4;
+
+	public Transform SideCannon5;
+
+	public Transform SideCannon6;
+
+	public Transform SideCannon7;
+
+	public Transform SideCannon8;
+
+	public Transform SideCannon9;
+
+	public Transform SideCannon10;
+
+	public Transform FrontCannonA;
+
+	public Transform FrontCannonB;
+
+	public bool reloading;
+
+	public int Health;
+
+	public GameObject Drop;
+
+	public ParticleEmitter Wake;
+
+	public virtual void FixedUpdate()
+	{
+		// Retries the tag lookup every physics step until a "Player" object exists, so ships
+		// spawned before the player still find it.
+		if (player == null)
+		{
+			player = GameObject.FindWithTag("Player");
+		}
+		float distance = 0f;
+		if (Health > 0)
+		{
+			if ((UnityEngine.Object)player != (UnityEngine.Object)null)
+			{
+				distance = Vector3.Distance(base.transform.position, player.transform.position);
+			}
+			// At exactly 30 units neither branch runs, so the ship drifts for that step.
+			if (distance > 30f || player == null)
+			{
+				FollowWaypoints();
+			}
+			else if (distance < 30f)
+			{
+				// A new coroutine is started every physics step while in range; the reloading flag
+				// is the only thing keeping volleys one second apart.
+				StartCoroutine(AttackPlayer());
+			}
+		}
+		else
+		{
+			// Starts another Die coroutine every step while Health is not positive, so the sinking
+			// offset accumulates per step and several coroutines reach the Instantiate and Destroy
+			// calls.
+			StartCoroutine(Die());
+		}
+	}
+
+	/// <summary>
+	/// Nudges the hull down and tilts it once per call, then after 1.4 s stops the wake and after a
+	/// further 2.6 s spawns the drop and destroys this object.
+	/// </summary>
+	public virtual System.Collections.IEnumerator Die()
+	{
+		Vector3 position = default(Vector3);
+		Quaternion rotation = default(Quaternion);
+		Quaternion rotation2 = default(Quaternion);
+		position = this.Ship.transform.position;
+		position.y -= 0.02f;
+		this.Ship.transform.position = position;
+		rotation = this.Ship.transform.rotation;
+		// Raw quaternion components are edited without renormalising, so the tilt is not a fixed
+		// angle in degrees.
+		rotation.x += 0.004f;
+		this.Ship.transform.rotation = rotation;
+		rotation2 = this.Ship.transform.rotation;
+		rotation2.y += 0.004f;
+		this.Ship.transform.rotation = rotation2;
+		yield return new WaitForSeconds(1.4f);
+		Wake.emit = false;
+		yield return new WaitForSeconds(2.6f);
+		UnityEngine.Object.Instantiate(Drop, base.transform.position, base.transform.rotation);
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	public virtual void FollowWaypoints()
+	{
+		Quaternion toRotation = default(Quaternion);
+		// The checks are sequential ifs rather than else-ifs, so reaching a waypoint retargets to
+		// the next one within the same step.
+		if (currentWaypoint == 1)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint1.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint1.position) < 5f)
+			{
+				currentWaypoint = 2;
+			}
+		}
+		if (currentWaypoint == 2)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint2.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint2.position) < 5f)
+			{
+				currentWaypoint = 3;
+			}
+		}
+		if (currentWaypoint == 3)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint3.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint3.position) < 5f)
+			{
+				currentWaypoint = 4;
+			}
+		}
+		if (currentWaypoint == 4)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint4.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint4.position) < 5f)
+			{
+				currentWaypoint = 1;
+			}
+		}
+		// A Slerp factor of deltaTime turns a small fraction of the remaining angle each step,
+		// giving a slow easing turn.
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, toRotation, Time.deltaTime);
+		base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+	}
+
+	public virtual System.Collections.IEnumerator AttackPlayer()
+	{
+		Quaternion targetRotation = default(Quaternion);
+		Quaternion rotation = default(Quaternion);
+		float playerDist = Vector3.Distance(base.transform.position, player.transform.position);
+		// At exactly 10 units neither steering branch runs and no thrust is applied.
+		if (playerDist > 10f)
+		{
+			targetRotation = Quaternion.LookRotation(player.transform.position - base.transform.position);
+			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, targetRotation, Time.deltaTime);
+			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+		}
+		if (playerDist < 10f)
+		{
+			rotation = base.transform.rotation;
+			// This is the quaternion y component, not an angle; adding 10 and smoothing by
+			// deltaTime nudges it upward each step, which makes the ship circle.
+			float strafeRotation = rotation.y;
+			strafeRotation += 10f;
+			float y = Mathf.SmoothStep(base.transform.rotation.y, strafeRotation, Time.deltaTime);
+			rotation = base.transform.rotation;
+			rotation.y = y;
+			base.transform.rotation = rotation;
+			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+		}
+		RaycastHit hit = default(RaycastHit);
+		Debug.DrawRay(base.transform.position, base.transform.forward * 11f, Color.green);
+		// Each cannon ray reaches 14 units while the debug line draws only 11, so hits can
+		// register beyond the drawn line.
+		if (Physics.Raycast(base.transform.position, base.transform.forward, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		{
+			base.audio.Play();
+			UnityEngine.Object.Instantiate(CannonBall, FrontCannonA.position + FrontCannonA.forward, FrontCannonA.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, FrontCannonB.position + FrontCannonB.forward, FrontCannonB.rotation);
+			// Set before the wait so that coroutines started in the next steps see it and skip
+			// firing until the second has passed.
+			reloading = true;
+			yield return new WaitForSeconds(1f);
+			reloading = false;
+		}
+		Debug.DrawRay(base.transform.position, base.transform.right * 11f, Color.green);
+		// The starboard ray fires side cannons 6 to 10; the port ray below fires 1 to 5.
+		if (Physics.Raycast(base.transform.position, base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		{
+			base.audio.Play();
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon6.position + SideCannon6.forward, SideCannon6.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon7.position + SideCannon7.forward, SideCannon7.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon8.position + SideCannon8.forward, SideCannon8.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon9.position + SideCannon9.forward, SideCannon9.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon10.position + SideCannon10.forward, SideCannon10.rotation);
+			reloading = true;
+			yield return new WaitForSeconds(1f);
+			reloading = false;
+		}
+		Debug.DrawRay(base.transform.position, -base.transform.right * 11f, Color.green);
+		if (Physics.Raycast(base.transform.position, -base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		{
+			base.audio.Play();
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon1.position + SideCannon1.forward, SideCannon1.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon2.position + SideCannon2.forward, SideCannon2.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon3.position + SideCannon3.forward, SideCannon3.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon4.position + SideCannon4.forward, SideCannon4.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon5.position + SideCannon5.forward, SideCannon5.rotation);
+			reloading = true;
+			yield return new WaitForSeconds(1f);
+			reloading = false;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,237 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class EnemyShipFrigate : MonoBehaviour
+{
+	public GameObject player;
+
+	public Transform Waypoint1;
+
+	public Transform Waypoint2;
+
+	public Transform Waypoint3;
+
+	public Transform Waypoint4;
+
+	public int currentWaypoint;
+
+	public GameObject Ship;
+
+	public Rigidbody CannonBall;
+
+	public Transform SideCannon1;
+
+	public Transform SideCannon2;
+
+	public Transform SideCannon3;
+
+	public Transform SideCannon4;
+
+	public Transform SideCannon5;
+
+	public Transform SideCannon6;
+
+	public Transform FrontCannonA;
+
+	public Transform FrontCannonB;
+
+	public bool reloading;
+
+	/// <summary>
+	/// While true, FixedUpdate neither patrols nor attacks; Goto sets and clears it.
+	/// </summary>
+	public bool Going;
+
+	public Transform GoLocation;
+
+	public ParticleEmitter Wake;
+
+	public int Health;
+
+	public GameObject Drop;
+
+	public virtual void FixedUpdate()
+	{
+		if (player == null)
+		{
+			// Retries the tag lookup every physics step until a "Player" object exists.
+			player = GameObject.FindWithTag("Player");
+		}
+		float distance = 0f;
+		if (Health > 0)
+		{
+			if ((UnityEngine.Object)player != (UnityEngine.Object)null)
+			{
+				distance = Vector3.Distance(base.transform.position, player.transform.position);
+			}
+			// The health check comes first, so a ship sent with Goto still sinks when Health drops
+			// to zero.
+			if (!Going)
+			{
+				if (distance > 30f || player == null)
+				{
+					FollowWaypoints();
+				}
+				else if (distance < 30f)
+				{
+					// A coroutine starts every step in range; the reloading flag spaces volleys
+					// one second apart.
+					StartCoroutine(AttackPlayer());
+				}
+			}
+		}
+		else
+		{
+			// Starts another Die coroutine every step while Health is not positive, so sinking
+			// accumulates and several coroutines reach Instantiate and Destroy.
+			StartCoroutine(Die());
+		}
+	}
+
+	public virtual System.Collections.IEnumerator Die()
+	{
+		Vector3 position = default(Vector3);
+		Quaternion rotation = default(Quaternion);
+		Quaternion rotation2 = default(Quaternion);
+		position = this.Ship.transform.position;
+		position.y -= 0.02f;
+		this.Ship.transform.position = position;
+		rotation = this.Ship.transform.rotation;
+		rotation.x += 0.004f;
+		this.Ship.transform.rotation = rotation;
+		rotation2 = this.Ship.transform.rotation;
+		rotation2.y += 0.004f;
+		this.Ship.transform.rotation = rotation2;
+		yield return new WaitForSeconds(1.4f);
+		Wake.emit = false;
+		yield return new WaitForSeconds(2.6f);
+		UnityEngine.Object.Instantiate(Drop, base.transform.position, base.transform.rotation);
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	public virtual void FollowWaypoints()
+	{
+		Quaternion toRotation = default(Quaternion);
+		// Sequential ifs let a reached waypoint hand over to the next within the same step.
+		if (currentWaypoint == 1)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint1.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint1.position) < 5f)
+			{
+				currentWaypoint = 2;
+			}
+		}
+		if (currentWaypoint == 2)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint2.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint2.position) < 5f)
+			{
+				currentWaypoint = 3;
+			}
+		}
+		if (currentWaypoint == 3)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint3.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint3.position) < 5f)
+			{
+				currentWaypoint = 4;
+			}
+		}
+		if (currentWaypoint == 4)
+		{
+			toRotation = Quaternion.LookRotation(Waypoint4.position - base.transform.position);
+			if (Vector3.Distance(base.transform.position, Waypoint4.position) < 5f)
+			{
+				currentWaypoint = 1;
+			}
+		}
+		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, toRotation, Time.deltaTime);
+		base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+	}
+
+	public virtual System.Collections.IEnumerator AttackPlayer()
+	{
+		Quaternion targetRotation = default(Quaternion);
+		Quaternion rotation = default(Quaternion);
+		float playerDist = Vector3.Distance(base.transform.position, player.transform.position);
+		if (playerDist > 10f)
+		{
+			targetRotation = Quaternion.LookRotation(player.transform.position - base.transform.position);
+			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, targetRotation, Time.deltaTime);
+			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+		}
+		if (playerDist < 10f)
+		{
+			rotation = base.transform.rotation;
+			float strafeRotation = rotation.y;
+			// Quaternion y component, not an angle; a nudge of 20 places this circling between the
+			// cruiser and destroyer.
+			strafeRotation += 20f;
+			float y = Mathf.SmoothStep(base.transform.rotation.y, strafeRotation, Time.deltaTime);
+			rotation = base.transform.rotation;
+			rotation.y = y;
+			base.transform.rotation = rotation;
+			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+		}
+		RaycastHit hit = default(RaycastHit);
+		Debug.DrawRay(base.transform.position, base.transform.forward * 11f, Color.green);
+		if (Physics.Raycast(base.transform.position, base.transform.forward, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		{
+			base.audio.Play();
+			UnityEngine.Object.Instantiate(CannonBall, FrontCannonA.position + FrontCannonA.forward, FrontCannonA.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, FrontCannonB.position + FrontCannonB.forward, FrontCannonB.rotation);
+			reloading = true;
+			yield return new WaitForSeconds(1f);
+			reloading = false;
+		}
+		Debug.DrawRay(base.transform.position, base.transform.right * 11f, Color.green);
+		// Starboard fires side cannons 4 to 6; port fires 1 to 3.
+		if (Physics.Raycast(base.transform.position, base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		{
+			base.audio.Play();
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon5.position + SideCannon5.forward, SideCannon5.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon4.position + SideCannon4.forward, SideCannon4.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon6.position + SideCannon6.forward, SideCannon6.rotation);
+			reloading = true;
+			yield return new WaitForSeconds(1f);
+			reloading = false;
+		}
+		Debug.DrawRay(base.transform.position, -base.transform.right * 11f, Color.green);
+		if (Physics.Raycast(base.transform.position, -base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		{
+			base.audio.Play();
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon1.position + SideCannon1.forward, SideCannon1.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon2.position + SideCannon2.forward, SideCannon2.rotation);
+			UnityEngine.Object.Instantiate(CannonBall, SideCannon3.position + SideCannon3.forward, SideCannon3.rotation);
+			reloading = true;
+			yield return new WaitForSeconds(1f);
+			reloading = false;
+		}
+	}
+
+	/// <summary>
+	/// Steers toward GoLocation with thrust 5 until within 3 units, then clears Going; GoLocation
+	/// must be set before this is started.
+	/// </summary>
+	public virtual System.Collections.IEnumerator Goto()
+	{
+		Going = true;
+		while (Vector3.Distance(base.transform.position, GoLocation.position) > 3f)
+		{
+			// Called every loop pass, so the clip restarts each step while travelling.
+			base.audio.Play();
+			Quaternion targetRotation = Quaternion.LookRotation(GoLocation.position - base.transform.position);
+			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, targetRotation, Time.deltaTime);
+			base.rigidbody.AddRelativeForce(Vector3.forward * 5f);
+			// Yielding a Type rather than a WaitForFixedUpdate instance makes the coroutine wait
+			// one frame, not one physics step.
+			yield return typeof(WaitForFixedUpdate);
+		}
+		Going = false;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

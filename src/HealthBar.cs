@@ -1,0 +1,23 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HealthBar : MonoBehaviour
+{
+		public ShipControl player;
+	
+		public virtual void Update ()
+		{
+				
+				if ((player == null)) {
+						// Looked up lazily, because the player may not exist on the first frame.
+						player = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
+				}else {
+						// Width is 0.3% of screen width per health point, so 100 health on a
+						// 1000-pixel screen is 300 pixels.
+						float l = player.Health * 0.003f * Screen.width;
+						Rect pixelInset = ((GUITexture)this.guiTexture).pixelInset;
+						pixelInset.width = l;
+						((GUITexture)this.guiTexture).pixelInset = pixelInset;
+				}
+		}
+}

@@ -1,0 +1,101 @@
+using System.Collections;
+using System.Collections.Generic;
+[System.Serializable]
+public class Kraken : UnityEngine.MonoBehaviour
+{
+    public UnityEngine.Transform Player;
+    public UnityEngine.SphereCollider Col;
+    public UnityEngine.ParticleEmitter SurfaceSplash1;
+    public UnityEngine.ParticleEmitter SurfaceSplash2;
+    public UnityEngine.ParticleEmitter SurfaceSplash3;
+    public UnityEngine.Animation KrakenCam;
+    public UnityEngine.Animation CameraShake;
+    public bool Alive = true;
+    public bool Diving = false;
+    public virtual void Start()
+    {
+        CameraShake = ((UnityEngine.Animation)(UnityEngine.GameObject.Find("Camera").GetComponent(typeof(UnityEngine.Animation))));
+    }
+    public virtual void Update()
+    {
+        if (Player == null)
+        {
+            // Looked up lazily each frame until found; FindWithTag returns null when no object is
+            // tagged Player, and reading its transform then throws.
+            Player = UnityEngine.GameObject.FindWithTag("Player").transform;
+        }
+        if (Alive)
+        {
+            // Facing stops once Alive is false, so the body holds its last heading while dying.
+            gameObject.transform.rotation = UnityEngine.Quaternion.LookRotation(Player.position - gameObject.transform.position);
+        }
+    }
+    public virtual IEnumerator Encounter()
+    {
+        SurfaceSplash1.emit = true;
+        SurfaceSplash2.emit = true;
+        SurfaceSplash3.emit = true;
+        yield return new UnityEngine.WaitForSeconds(2);
+        animation.Play("Surface");
+        KrakenCam.Play();
+        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        animation.Play("Roar");
+        CameraShake.Play();
+        // Waits three full lengths of the Roar clip, e.g. a 2 s clip keeps the camera shaking for
+        // 6 s before the dive starts.
+        yield return new UnityEngine.WaitForSeconds(animation["Roar"].length * 3);
+        CameraShake.Stop();
+        animation.Play("Dive");
+        SurfaceSplash1.emit = false;
+        SurfaceSplash2.emit = false;
+        SurfaceSplash3.emit = false;
+    }
+    public virtual IEnumerator Roar()
+    {
+        SurfaceSplash1.emit = true;
+        SurfaceSplash2.emit = true;
+        SurfaceSplash3.emit = true;
+        yield return new UnityEngine.WaitForSeconds(4);
+        {
+            UnityEngine.Vector3 center = Col.center;
+            center.y = 0;
+            Col.center = center;
+        }
+        animation.Play("Surface");
+        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        // Skips the roar if Dive began while this coroutine was waiting, so surfacing does not
+        // override the dive animation.
+        if (!(Diving))
+        {
+            animation.Play("Roar");
+        }
+    }
+    public virtual IEnumerator Dive()
+    {
+        Diving = true;
+        animation.Play("Dive");
+        SurfaceSplash1.emit = false;
+        SurfaceSplash2.emit = false;
+        SurfaceSplash3.emit = false;
+        {
+            UnityEngine.Vector3 center = Col.center;
+            // Lowers the collider center to -5 while submerged; Roar puts it back at 0 after its 4
+            // s splash lead-in.
+            center.y = -5;
+            Col.center = center;
+        }
+        yield return new UnityEngine.WaitForSeconds(animation["Dive"].length);
+        Diving = false;
+    }
+    public virtual void Die()
+    {
+        Alive = false;
+        // Setting Diving here stops a running Roar coroutine from playing "Roar" over the death
+        // animation.
+        Diving = true;
+        animation.Play("Die");
+        SurfaceSplash1.emit = false;
+        SurfaceSplash2.emit = false;
+        SurfaceSplash3.emit = false;
+    }
+}

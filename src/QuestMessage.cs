@@ -1,0 +1,46 @@
+using System.Collections;
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+[Serializable]
+public class QuestMessage : MonoBehaviour
+{
+    public bool Okay;
+    public GUITexture Button;
+
+    public void FixedUpdate ()
+    {
+        // Only taps that begin on the visible button count.
+        if (Button.enabled && Input.touchCount > 0)
+        {
+            int i = 0;
+            Touch[] touches = Input.touches;
+            for (int touchTotal = touches.Length; i < touchTotal; i++)
+            {
+                if (touches[i].phase == TouchPhase.Began && Button.HitTest(touches[i].position))
+                {
+                    StartCoroutine(Hit());
+                }
+            }
+        }
+    }
+    /// <summary>
+    /// Okay stays true for about one physics step so other scripts can poll it, then the dialog
+    /// closes.
+    /// </summary>
+    public IEnumerator Hit ()
+    {
+        Okay = true;
+        yield return typeof(WaitForFixedUpdate);
+        Okay = false;
+        Close();
+    }
+    public void Open ()
+    {
+        animation.Play("QuestMessageOpen");
+    }
+    public void Close ()
+    {
+        animation.Play("QuestMessageClose");
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityScript;
+using Boo;
+
+[System.Serializable]
+public class QuestTBC : MonoBehaviour
+{
+    public FloatingJoystick Joystick;
+    public MiniMap Map;
+    public MusicMan Music;
+    public QuestTrigger QuestTrigger;
+    public QuestMessage QuestMsg;
+    public MeshRenderer QuestMarker;
+    public virtual IEnumerator Start()
+    {
+        this.Joystick = ((FloatingJoystick)(UnityEngine.GameObject.Find("Joystick") as GameObject).GetComponent(typeof(FloatingJoystick)));
+        Map = ((MiniMap)(UnityEngine.GameObject.Find("Map") as GameObject).GetComponent(typeof(MiniMap)));
+        Music = ((MusicMan)(UnityEngine.GameObject.Find("Music") as GameObject).GetComponent(typeof(MusicMan)));
+        // The marker renderer is found by the name "ObjectiveMarker" and hidden; this script never
+        // re-enables it.
+        QuestMarker = ((MeshRenderer)(UnityEngine.GameObject.Find("ObjectiveMarker") as GameObject).GetComponent(typeof(MeshRenderer)));
+        this.QuestTrigger.enabled = true;
+        Map.Objective = new Vector3(-298f, 11f, -285f);
+        QuestMarker.enabled = false;
+        while (!this.QuestTrigger.enter)
+        {
+            yield return null;
+        }
+        this.Joystick.Disable();
+        QuestMsg.Open();
+        while (!QuestMsg.Okay)
+        {
+            yield return null;
+        }
+        this.Joystick.enabled = true;
+        // The coroutine ends after pointing the map at the next spot; the object is not destroyed.
+        Map.Objective = new Vector3(108f, 11f, -77f);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

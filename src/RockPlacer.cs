@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+using UnityScript;
+using Boo;
+
+/// <summary>
+/// Every method is empty, so this component has no effect.
+/// </summary>
+[System.Serializable]
+public class RockPlacer : MonoBehaviour
+{
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TreePlacer : MonoBehaviour {
+
+	// Use this for initialization
+	public void  Start (){
+	}
+
+	public void  Update (){
+		
+	}
+}

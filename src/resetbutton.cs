@@ -1,0 +1,31 @@
+using UnityEngine;
+
+[System.Serializable]
+public class resetbutton : MonoBehaviour
+{
+	public virtual void Update ()
+	{
+		if(Input.touchCount > 0)
+		{
+			// Only the first touch is checked.
+			var touch = Input.touches[0];
+			if(touch.phase == TouchPhase.Began)
+			{
+				if(guiTexture.HitTest(touch.position))
+				{
+					Reset();
+				}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Erases all saved PlayerPrefs progress, then reloads the first scene in the build.
+	/// </summary>
+	public virtual void Reset ()
+	{
+		PlayerPrefs.DeleteAll();
+		
+		Application.LoadLevel(0);
+	}
+}
