@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
-using UnityScript;
-using UnityScript.Lang;
 
 [Serializable]
 public class KrakenBoss : MonoBehaviour

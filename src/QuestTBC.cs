@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript;
-using Boo;
 
 [System.Serializable]
 public class QuestTBC : MonoBehaviour

@@ -1,7 +1,6 @@
 using System.Collections;
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 /// <summary>
 /// Attacks the player within 30 units, or while escape is set, follows four waypoints and then
 /// removes itself.

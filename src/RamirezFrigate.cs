@@ -1,7 +1,6 @@
 using System.Collections;
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 /// <summary>
 /// Same behaviour as RamirezDestroyer with a 60-unit engage range, weaker thrust, and six side
 /// cannons.

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript;
-using Boo;
 
 /// <summary>
 /// Every method is empty, so this component has no effect.
