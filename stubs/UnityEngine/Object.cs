@@ -168,7 +168,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly) continue;
+                    if ((field.Attributes & (FieldAttributes.NotSerialized | FieldAttributes.InitOnly)) != 0) continue;
                     object value = field.GetValue(original);
                     if (value is Object reference && map.TryGetValue(reference, out Object mapped)) value = mapped;
                     field.SetValue(copy, value);
