@@ -34,8 +34,7 @@ public class Playerprefs : MonoBehaviour {
 
 		health = PlayerPrefs.GetInt("Health");
 		ammo = PlayerPrefs.GetInt("Ammo");
-		// coins is a fixed value here, not read from saved data.
-		coins = 88888888;
+		coins = PlayerPrefs.GetInt("Coins");
 
 		Quest0 = PlayerPrefs.GetString("Quest0");
 		Quest1 = PlayerPrefs.GetString("Quest1");

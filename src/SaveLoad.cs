@@ -219,7 +219,7 @@ public class SaveLoad : MonoBehaviour {
 		PlayerCannons = GameObject.FindWithTag("Player").GetComponent<Cannons>();
 		PlayerPrefs.SetInt("Health",Player.Health);
 		PlayerPrefs.SetInt("Ammo",PlayerCannons.Ammo);
-		PlayerPrefs.SetInt("Coins",88888888);
+		PlayerPrefs.SetInt("Coins",Store.Coins);
 		// The save sound plays on each call, so it repeats for as long as a checkpoint stays hit.
 		audio.Play();
 	}
@@ -230,7 +230,7 @@ public class SaveLoad : MonoBehaviour {
 		PlayerCannons = GameObject.FindWithTag("Player").GetComponent<Cannons>();
 		Player.Health = PlayerPrefs.GetInt("Health");
 		PlayerCannons.Ammo = PlayerPrefs.GetInt("Ammo");
-		Store.Coins = 88888888;
+		Store.Coins = PlayerPrefs.GetInt("Coins");
 	}
 		
 }
