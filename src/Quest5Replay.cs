@@ -95,12 +95,11 @@ public class Quest5Replay : MonoBehaviour {
 
         if(PlayerPrefs.GetString("Quest5") == "Comp1") 
         {
-        	PlayerPrefs.SetString("Quest3","Comp2");
+        	PlayerPrefs.SetString("Quest5","Comp2");
         }     
-
-        if(PlayerPrefs.GetString("Quest5") == "Comp2") 
+        else if(PlayerPrefs.GetString("Quest5") == "Comp2") 
         {
-        	PlayerPrefs.SetString("Quest3","Comp3");
+        	PlayerPrefs.SetString("Quest5","Comp3");
         }             
         // Destroying this object stops both this coroutine and Update.
         Destroy(gameObject);

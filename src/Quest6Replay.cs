@@ -112,7 +112,7 @@ public class Quest6Replay : MonoBehaviour
         Store.Coins = Store.Coins + 500;
         this.Joystick.enabled = true;
         QuestGate.StartCoroutine_Auto(QuestGate.Open());
-        // The icon upgrade and the saved "Quest3" value both depend on the stored "Quest6" value:
+        // The icon upgrade and the raise of the saved "Quest6" value both depend on its stored value:
         // "Comp1" gives silver and "Comp2", "Comp2" gives gold and "Comp3"; any other value
         // changes neither.
         if (PlayerPrefs.GetString("Quest6") == "Comp1")
@@ -128,11 +128,11 @@ public class Quest6Replay : MonoBehaviour
         Map.ChallengeActive = false;
         if (PlayerPrefs.GetString("Quest6") == "Comp1")
         {
-            PlayerPrefs.SetString("Quest3", "Comp2");
+            PlayerPrefs.SetString("Quest6", "Comp2");
         }
-        if (PlayerPrefs.GetString("Quest6") == "Comp2")
+        else if (PlayerPrefs.GetString("Quest6") == "Comp2")
         {
-            PlayerPrefs.SetString("Quest3", "Comp3");
+            PlayerPrefs.SetString("Quest6", "Comp3");
         }
         UnityEngine.Object.Destroy(this.gameObject);
     }
