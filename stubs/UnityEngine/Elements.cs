@@ -94,7 +94,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        [NonSerialized] bool isEnabled = true;
+        bool isEnabled = true;
         public Material sharedMaterial = new Material();
         [NonSerialized] Material instance;
 

@@ -202,7 +202,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] bool isEnabled = true;
+        bool isEnabled = true;
 
         public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
     }

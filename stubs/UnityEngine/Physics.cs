@@ -19,7 +19,7 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        [NonSerialized] bool isEnabled = true;
+        bool isEnabled = true;
         public bool isTrigger;
 
         public bool enabled { get { return isEnabled; } set { isEnabled = value; } }

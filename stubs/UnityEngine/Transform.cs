@@ -71,8 +71,11 @@ namespace UnityEngine
         {
             Vector3 local = rotation.Inverse * (point - position);
             Vector3 scale = lossyScale;
-            return new Vector3(local.x / scale.x, local.y / scale.y, local.z / scale.z);
+            return new Vector3(Divide(local.x, scale.x), Divide(local.y, scale.y), Divide(local.z, scale.z));
         }
+
+        /// <summary>A zero scale flattens that axis, so any point on it maps to 0.</summary>
+        static float Divide(float value, float scale) { return scale == 0 ? 0 : value / scale; }
 
         /// <summary>Turns about the local axes by the given degrees.</summary>
         public void Rotate(Vector3 eulerDegrees) { localRot = (localRot * Quaternion.Euler(eulerDegrees)).Normalized; }
