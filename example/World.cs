@@ -193,6 +193,7 @@ public static class World
         refill.Cancel = Texture("RefillCancel", 550, 220, 100, 50, refill.transform);
         refill.MoneyDialog = Texture("MoneyDialog", 300, 200, 400, 300, refill.transform);
         refill.MoneyOkay = Texture("MoneyOkay", 450, 220, 100, 50, refill.transform);
+        foreach (GUITexture closed in new[] { refill.guiTexture, refill.Okay, refill.Cancel, refill.MoneyDialog, refill.MoneyOkay }) closed.color = new Color(1, 1, 1, 0);
 
         GameObject map = Make("Map", Vector3.zero);
         MiniMap miniMap = Add<MiniMap>(map);
