@@ -24,7 +24,7 @@ public static class Program
         Host.SetTouches(Host.Touch(200, 290, TouchPhase.Moved, 0, 90));
         while (Vector3.Distance(enemy.transform.position, GameObject.FindWithTag("Player").transform.position) > 14 && frame < 1000) Play(1);
         Host.SetTouches();
-        for (int shots = 0; enemy && shots < 15; shots++)
+        for (int shots = 0; enemy.Health > 0 && shots < 15; shots++)
         {
             Host.SetTouches(Host.Touch(930, 90, TouchPhase.Began));
             Play(1);

@@ -251,6 +251,10 @@ public class CombatTests : Game
             World.Sphere(hull.gameObject, 1.8f, true);
             FieldInfo ammo = type.GetField("Ammo"), health = type.GetField("Health");
             type.GetField("HullCollision").SetValue(old, hull);
+            GameObject sinker = (GameObject)type.GetField("Sinker").GetValue(old);
+            Sinking sinking = sinker.AddComponent<Sinking>();
+            sinking.Ship = sinker;
+            sinking.Watersplash = sinker.AddComponent<ParticleEmitter>();
             ammo.SetValue(old, 5);
             health.SetValue(old, 3);
             Host.Frame();
@@ -280,6 +284,10 @@ public class CombatTests : Game
             Assert.False(old);
             Assert.Single(All("Sinker(Clone)"));
             Assert.Equal(2, All("PlayerShip1(Clone)").Count);
+            Host.Frames(10);
+            Assert.True(All("Sinker(Clone)")[0].transform.position.y < -0.1f);
+            Host.Frames(250);
+            Assert.Empty(All("Sinker(Clone)"));
         }
     }
 }

@@ -18,6 +18,9 @@ public class SaveLoadTests : Game
         Assert.Equal(40, PlayerPrefs.GetInt("Health"));
         Assert.Equal(12, PlayerPrefs.GetInt("Ammo"));
         Assert.Equal(350, PlayerPrefs.GetInt("Coins"));
+        Playerprefs watcher = World.Make("Playerprefs", Vector3.zero).AddComponent<Playerprefs>();
+        Host.Frame();
+        Assert.Equal(350, watcher.coins);
         Assert.Equal("Game Saved", Find<GUIText>("Ticker").text);
         Assert.Equal(point.transform.position + point.transform.up * 7, point.Fire.position);
 

@@ -91,6 +91,34 @@ public class ShopTests : Game
     }
 
     [Fact]
+    public void ShopIconOnTheMapOpensTheShopAndClosingReturnsToTheMap()
+    {
+        Start();
+        Shop shop = Find<Shop>("Shop");
+        WorldMap map = Map();
+        ShopIcon icon = World.Texture("ShopIcon", 600, 400, 50, 50).gameObject.AddComponent<ShopIcon>();
+        icon.Store = shop;
+        icon.Map = map;
+        ShopIconDisable disable = icon.gameObject.AddComponent<ShopIconDisable>();
+        disable.Icon = icon;
+        Host.Frame();
+        Assert.False(icon.enabled);
+        Assert.False(icon.guiTexture.enabled);
+        disable.Enable();
+        Tap(icon.guiTexture, TouchPhase.Ended);
+        Assert.Equal("Closed", shop.Mode);
+        map.ToMap();
+        Tap(icon.guiTexture, TouchPhase.Ended);
+        Assert.True(shop.FromMap);
+        Assert.True(Until(() => shop.Mode == "Open", 150));
+        Tap(shop.ShopButton.guiTexture);
+        Assert.True(Until(() => shop.Mode == "Closed", 100));
+        Assert.False(shop.FromMap);
+        Assert.Equal((int)shop.MapLayers, Camera.main.cullingMask);
+        Assert.False(GameObject.Find("GUI").GetComponent<Animation>().IsPlaying("GuiEnable"));
+    }
+
+    [Fact]
     public void RefillCostsTwoHundredOrOpensTheMoneyDialogAndTheCounterCountsToTheTotal()
     {
         ShipControl player = Start();

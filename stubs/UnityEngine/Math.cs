@@ -165,7 +165,7 @@ namespace UnityEngine
             Quaternion qx = new Quaternion((float)sx, 0, 0, (float)cx);
             Quaternion qy = new Quaternion(0, (float)sy, 0, (float)cy);
             Quaternion qz = new Quaternion(0, 0, (float)sz, (float)cz);
-            return qy * qx * qz;
+            return Multiply(Multiply(qy, qx), qz);
         }
 
         /// <summary>Degrees in [0, 360), the inverse of Euler.</summary>
@@ -199,7 +199,7 @@ namespace UnityEngine
             return degrees >= 360 ? 0 : (float)degrees;
         }
 
-        public static Quaternion operator *(Quaternion a, Quaternion b)
+        internal static Quaternion Multiply(Quaternion a, Quaternion b)
         {
             return new Quaternion(
                 a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

@@ -95,7 +95,7 @@ namespace UnityEngine
         }
     }
 
-    public enum EventType { Layout, Repaint }
+    public enum EventType { Repaint }
 
     public class Event
     {

@@ -40,11 +40,11 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return ReferenceEquals(parentTransform, null) ? localRot : parentTransform.rotation * localRot; }
+            get { return ReferenceEquals(parentTransform, null) ? localRot : Quaternion.Multiply(parentTransform.rotation, localRot); }
             set
             {
                 Quaternion world = value.Normalized;
-                localRot = ReferenceEquals(parentTransform, null) ? world : (parentTransform.rotation.Inverse * world).Normalized;
+                localRot = ReferenceEquals(parentTransform, null) ? world : Quaternion.Multiply(parentTransform.rotation.Inverse, world).Normalized;
             }
         }
 
@@ -78,7 +78,7 @@ namespace UnityEngine
         static float Divide(float value, float scale) { return scale == 0 ? 0 : value / scale; }
 
         /// <summary>Turns about the local axes by the given degrees.</summary>
-        public void Rotate(Vector3 eulerDegrees) { localRot = (localRot * Quaternion.Euler(eulerDegrees)).Normalized; }
+        public void Rotate(Vector3 eulerDegrees) { localRot = Quaternion.Multiply(localRot, Quaternion.Euler(eulerDegrees)).Normalized; }
 
         public void LookAt(Transform target) { LookAt(target.position); }
 
