@@ -20,13 +20,12 @@ public class CoinCount : MonoBehaviour {
 	public void FixedUpdate () {
 		if(Count < Gold.Coins){
 			guiText.material.color = PosColor;
-			// Increment must divide the gap evenly, e.g. a 100 gold gain with Increment 3 passes
-			// the total and then swings back and forth around it forever.
-			Count+= Increment;
+			// The last step stops at the total, so any Increment ends on it.
+			Count = Mathf.Min(Count + Increment, Gold.Coins);
 		}
 		if(Count > Gold.Coins){
 			guiText.material.color = NegColor;
-			Count-= Increment;
+			Count = Mathf.Max(Count - Increment, Gold.Coins);
 		}
 		if(Count == Gold.Coins){
 			guiText.material.color = NormColor;

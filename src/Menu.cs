@@ -71,6 +71,8 @@ public class Menu : MonoBehaviour
 	
 	public IEnumerator OpenMenu()
 	{
+		// Leaving "Closed" at once keeps a second pause tap from starting a second opening.
+		MenuMode = "Opening";
 		animation.Play("FadeIn");
 		Music.StartCoroutine(Music.Dim());
 		// The menu accepts input only after 0.5 s. timeScale is set last because scaled

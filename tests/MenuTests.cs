@@ -50,6 +50,14 @@ public class MenuTests : Game
         Assert.Equal(1, music.Background.volume, 2);
 
         Tap(menu.Pause);
+        Tap(menu.Pause);
+        Host.Frames(30);
+        Tap(menu.Resume);
+        Host.Frames(30);
+        Assert.Equal("Closed", menu.MenuMode);
+        Assert.Equal(1, Time.timeScale);
+
+        Tap(menu.Pause);
         Host.Frames(30);
         Tap(menu.New1);
         Host.Frame();

@@ -159,5 +159,10 @@ public class ShopTests : Game
         Assert.Equal(0.5f, refill.MoneyDialog.color.a);
         Tap(refill.MoneyOkay);
         Assert.Equal(0, refill.MoneyDialog.color.a);
+
+        counter.Increment = 3;
+        shop.Coins = 150;
+        Host.Frames(40);
+        Assert.Equal("150g", counter.guiText.text);
     }
 }

@@ -254,6 +254,10 @@ namespace UnityEngine
 
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 
+        public static int Min(int a, int b) { return a < b ? a : b; }
+
+        public static int Max(int a, int b) { return a > b ? a : b; }
+
         public static float SmoothStep(float from, float to, float t)
         {
             t = Clamp(t, 0, 1);
