@@ -17,8 +17,8 @@ public class RenderQueue : MonoBehaviour {
 			if (this.applyToChildren) {
 				foreach (Transform t in this.transform) {
 					// sharedMaterial changes the material asset itself, so every object using it
-					// gets the new queue.
-					t.renderer.sharedMaterial.renderQueue = this.queue;
+					// gets the new queue. Children without a renderer are skipped.
+					if (t.renderer) t.renderer.sharedMaterial.renderQueue = this.queue;
 				}
 			} else {
 				print ("No renderer found on this GameObject. Check the applyToChildren box to apply settings to children");

@@ -24,9 +24,9 @@ public class WaterRenderQueue : MonoBehaviour {
             // Renderer might not be loaded yet.
             if( applyToChildren ){
                 // When applyToChildren is set, only direct children are changed, and this object's
-                // own renderer is skipped.
+                // own renderer is skipped, as are children without a renderer.
                 foreach( Transform child in transform )
-                    child.renderer.sharedMaterial.renderQueue = queue;
+                    if( child.renderer ) child.renderer.sharedMaterial.renderQueue = queue;
             }
             else
                 print("No renderer found on this GameObject. Check the applyToChildren box to apply settings to children");

@@ -208,15 +208,24 @@ public class ScreenTests : Game
         water.AddComponent<MeshRenderer>();
         water.AddComponent<RenderQueue>().queue = 3100;
         GameObject group = World.Make("Group", Vector3.zero);
+        World.Make("Empty", Vector3.zero, group.transform);
         GameObject child = World.Make("Child", Vector3.zero, group.transform);
         child.AddComponent<MeshRenderer>();
         WaterRenderQueue groupQueue = group.AddComponent<WaterRenderQueue>();
         groupQueue.applyToChildren = true;
+        GameObject fleet = World.Make("Fleet", Vector3.zero);
+        World.Make("Empty", Vector3.zero, fleet.transform);
+        GameObject ship = World.Make("Ship", Vector3.zero, fleet.transform);
+        ship.AddComponent<MeshRenderer>();
+        RenderQueue fleetQueue = fleet.AddComponent<RenderQueue>();
+        fleetQueue.applyToChildren = true;
+        fleetQueue.queue = 3200;
         SpeechBubbleOld bubble = World.Make("Bubble", Vector3.zero).AddComponent<SpeechBubbleOld>();
         bubble.Cam = World.Make("Cam", new Vector3(10, 0, 0)).transform;
         Host.Frame();
         Assert.Equal(3100, water.renderer.sharedMaterial.renderQueue);
         Assert.Equal(3000, child.renderer.sharedMaterial.renderQueue);
+        Assert.Equal(3200, ship.renderer.sharedMaterial.renderQueue);
         Assert.Equal(1, bubble.transform.forward.x, 3);
     }
 }
