@@ -7,10 +7,11 @@ public class Message : MonoBehaviour
 	public bool Okay;
 	public GUITexture Button;
 	
-	public virtual void FixedUpdate ()
+	public virtual void Update ()
 	{
-		// Only fresh touches that start on the enabled button count.
-		if(Button.enabled && Input.touchCount > 0)
+		// Only fresh touches that start on the enabled button count. Touches are read once a frame,
+		// and not while the game is paused.
+		if(Time.timeScale > 0 && Button.enabled && Input.touchCount > 0)
 		{
 			var i  = 0;
 			var nbTouch = Input.touches.Length;

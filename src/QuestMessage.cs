@@ -7,10 +7,11 @@ public class QuestMessage : MonoBehaviour
     public bool Okay;
     public GUITexture Button;
 
-    public void FixedUpdate ()
+    public void Update ()
     {
-        // Only taps that begin on the visible button count.
-        if (Button.enabled && Input.touchCount > 0)
+        // Only taps that begin on the visible button count. Touches are read once a frame, and not
+        // while the game is paused.
+        if (Time.timeScale > 0 && Button.enabled && Input.touchCount > 0)
         {
             int i = 0;
             Touch[] touches = Input.touches;
@@ -30,7 +31,7 @@ public class QuestMessage : MonoBehaviour
     public IEnumerator Hit ()
     {
         Okay = true;
-        yield return typeof(WaitForFixedUpdate);
+        yield return new WaitForFixedUpdate();
         Okay = false;
         Close();
     }
