@@ -8,7 +8,8 @@ public class AmmoCount : MonoBehaviour {
 	public void Update () {
 		// Finds the player's cannons by the Player tag; the count shows from the next frame on.
 		if(player == null){
-			player = (Cannons)(GameObject.FindWithTag("Player").GetComponent(typeof(Cannons)));
+			GameObject found = GameObject.FindWithTag("Player");
+			if(found) player = (Cannons)(found.GetComponent(typeof(Cannons)));
 		}
 		else{
 			guiText.text = player.Ammo.ToString();

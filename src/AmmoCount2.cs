@@ -12,7 +12,9 @@ public class AmmoCount2 : MonoBehaviour {
 	public void Update () {
 		// The lookup is retried until the Player-tagged cannons are found.
 		if(player == null){
-			player = (Cannons)(GameObject.FindWithTag("Player").GetComponent(typeof(Cannons)));
+			GameObject found = GameObject.FindWithTag("Player");
+			if(found == null) return;
+			player = (Cannons)(found.GetComponent(typeof(Cannons)));
 		}
 		else{
 			guiText.text = player.Ammo.ToString() + "/" + player.MaxAmmo.ToString();

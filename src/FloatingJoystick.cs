@@ -48,7 +48,7 @@ public class FloatingJoystick : MonoBehaviour
                     // right of centre gives x = 0.5.
                     position = position / 80f;
                     rotation = Quaternion.LookRotation(new Vector3(Wheel.pixelInset.x + 111, 0, Wheel.pixelInset.y + 111) - new Vector3(touch.position.x, 0, touch.position.y));
-                    offset = Vector2.Distance(new Vector2(Wheel.pixelInset.x + 100, Wheel.pixelInset.y + 100), new Vector2(Joy.pixelInset.x, Joy.pixelInset.y));
+                    offset = Vector2.Distance(new Vector2(Wheel.pixelInset.x + 111, Wheel.pixelInset.y + 111), new Vector2(Joy.pixelInset.x + 32, Joy.pixelInset.y + 32));
                 }
             }
         }

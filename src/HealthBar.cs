@@ -10,7 +10,8 @@ public class HealthBar : MonoBehaviour
 				
 				if ((player == null)) {
 						// Looked up lazily, because the player may not exist on the first frame.
-						player = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
+						GameObject found = GameObject.FindWithTag("Player");
+						if (found) player = (ShipControl)found.GetComponent(typeof(ShipControl));
 				}else {
 						// Width is 0.3% of screen width per health point, so 100 health on a
 						// 1000-pixel screen is 300 pixels.

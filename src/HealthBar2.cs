@@ -22,7 +22,9 @@ public class HealthBar2 : MonoBehaviour
 	{
 		
 		if ((Player == null)) {
-			Player = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
+			GameObject found = GameObject.FindWithTag("Player");
+			if (found == null) return;
+			Player = (ShipControl)found.GetComponent(typeof(ShipControl));
 		}
 		// Only these five MaxHealth values set a segment layout; any other value keeps the last
 		// MaxLength and segment state. Larger maxima use a shorter length per point so the bar
@@ -99,8 +101,9 @@ public class HealthBar2 : MonoBehaviour
 		Rect pixelInset2;
 		float p3;
 		Rect pixelInset3;
-		// Healing: Bar2 shows the new health in green with Bar1 trailing at the smoothed value.
-		if ((Player.Health > this.SmoothHealth)) {
+		// Healing: Bar2 shows the new health in green with Bar1 trailing at the smoothed value. At a
+		// steady health both bars show it.
+		if ((Player.Health >= this.SmoothHealth)) {
 			x = Player.Health * MaxLength * Screen.width;
 			pixelInset = Bar2.pixelInset;
 			pixelInset.width = x;

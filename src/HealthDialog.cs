@@ -23,8 +23,10 @@ public class HealthDialog : MonoBehaviour
 		if(Player == null){
 			// Both components are fetched once, from the same Player-tagged object, and refetched
 			// only after it is destroyed.
-			Player = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));  
-			PlayerCannons = (Cannons)GameObject.FindWithTag("Player").GetComponent(typeof(Cannons));  
+			GameObject found = GameObject.FindWithTag("Player");
+			if(found == null) return;
+			Player = (ShipControl)found.GetComponent(typeof(ShipControl));  
+			PlayerCannons = (Cannons)found.GetComponent(typeof(Cannons));  
 		}
 		
 		//Display Values

@@ -38,11 +38,14 @@ public class WorldMap : MonoBehaviour
 	public IEnumerator ToWorld()
 	{
 		MapButton.Hit = false;
-		Cam.target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+		// With no player, the camera searches for the next one itself.
+		GameObject player = GameObject.FindWithTag("Player");
+		Cam.target = player ? (Transform)player.GetComponent(typeof(Transform)) : null;
 		MapMode = false;
 		this.Gui.Play("GuiFadeIn");
-		// The world layers come back only after a one-second wait for the GUI fade-in.
+		// The world layers come back only after a one-second wait for the GUI fade-in, unless the
+		// map was opened again meanwhile.
 		yield return new WaitForSeconds(1); 
-		Camera.main.cullingMask = WorldLayers; 
+		if (!MapMode) Camera.main.cullingMask = WorldLayers; 
 	}
 }

@@ -13,16 +13,17 @@ public class resetbutton : MonoBehaviour
 			{
 				if(guiTexture.HitTest(touch.position))
 				{
-					Reset();
+					ResetGame();
 				}
 			}
 		}
 	}
 	
 	/// <summary>
-	/// Erases all saved PlayerPrefs progress, then reloads the first scene in the build.
+	/// Erases all saved PlayerPrefs progress, then reloads the first scene in the build. It is not
+	/// named Reset, which the editor calls by name when the component is added.
 	/// </summary>
-	public virtual void Reset ()
+	public virtual void ResetGame ()
 	{
 		PlayerPrefs.DeleteAll();
 		
