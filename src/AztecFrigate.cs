@@ -27,6 +27,8 @@ public class AztecFrigate : MonoBehaviour
 	public bool reloading;
 	public int Health;
 	public GameObject Drop;
+	// Set by the first Die run, the only one that drops the loot and removes the ship.
+	private bool sinking;
 	public ParticleEmitter Wake;
 	
 	public virtual void FixedUpdate()
@@ -60,7 +62,7 @@ public class AztecFrigate : MonoBehaviour
 		else
 		{
 			// Die also restarts every step while Health is 0 or less, so the sink offsets add up
-			// each step, and Drop and Destroy run once per started coroutine.
+			// each step, and only the first started coroutine reaches Drop and Destroy.
 			StartCoroutine(Die());
 		}
 	}
@@ -83,6 +85,8 @@ public class AztecFrigate : MonoBehaviour
 		Quaternion rotation2 = Ship.transform.rotation;
 		rotation2.y = tiltY;
 		Ship.transform.rotation = rotation2;
+		if (sinking) yield break;
+		sinking = true;
 		yield return new WaitForSeconds(1.4f);
 		Wake.emit = false;
 		yield return new WaitForSeconds(2.6f);

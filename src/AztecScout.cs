@@ -22,6 +22,8 @@ public class AztecScout : MonoBehaviour
 	public bool reloading;
 	public int Health;
 	public GameObject Drop;
+	// Set by the first Die run, the only one that drops the loot and removes the ship.
+	private bool sinking;
 	public ParticleEmitter Wake;
 	
 	public virtual void FixedUpdate()
@@ -52,8 +54,8 @@ public class AztecScout : MonoBehaviour
 		}
 		else
 		{
-			// Restarts every step while dead, so the sinking adds up and Drop may be spawned more
-			// than once.
+			// Restarts every step while dead, so the sinking adds up; only the first run spawns
+			// Drop.
 			StartCoroutine(Die());
 		}
 	}
@@ -73,6 +75,8 @@ public class AztecScout : MonoBehaviour
 		Quaternion rotation2 = Ship.transform.rotation;
 		rotation2.y = tiltY;
 		Ship.transform.rotation = rotation2;
+		if (sinking) yield break;
+		sinking = true;
 		yield return new WaitForSeconds(1.4f);
 		Wake.emit = false;
 		yield return new WaitForSeconds(2.6f);

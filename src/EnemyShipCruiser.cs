@@ -53,6 +53,8 @@ public class EnemyShipCruiser : MonoBehaviour
 	public int Health;
 
 	public GameObject Drop;
+	// Set by the first Die run, the only one that drops the loot and removes the ship.
+	private bool sinking;
 
 	public ParticleEmitter Wake;
 
@@ -86,15 +88,15 @@ public class EnemyShipCruiser : MonoBehaviour
 		else
 		{
 			// Starts another Die coroutine every step while Health is not positive, so the sinking
-			// offset accumulates per step and several coroutines reach the Instantiate and Destroy
-			// calls.
+			// offset accumulates per step; only the first coroutine goes on to the Instantiate and
+			// Destroy calls.
 			StartCoroutine(Die());
 		}
 	}
 
 	/// <summary>
-	/// Nudges the hull down and tilts it once per call, then after 1.4 s stops the wake and after a
-	/// further 2.6 s spawns the drop and destroys this object.
+	/// Nudges the hull down and tilts it once per call; the first call then after 1.4 s stops the
+	/// wake and after a further 2.6 s spawns the drop and destroys this object.
 	/// </summary>
 	public virtual System.Collections.IEnumerator Die()
 	{
@@ -112,6 +114,8 @@ public class EnemyShipCruiser : MonoBehaviour
 		rotation2 = this.Ship.transform.rotation;
 		rotation2.y += 0.004f;
 		this.Ship.transform.rotation = rotation2;
+		if (sinking) yield break;
+		sinking = true;
 		yield return new WaitForSeconds(1.4f);
 		Wake.emit = false;
 		yield return new WaitForSeconds(2.6f);

@@ -49,6 +49,8 @@ public class EnemyShipDestroyer : MonoBehaviour
 	public int Health;
 
 	public GameObject Drop;
+	// Set by the first Die run, the only one that drops the loot and removes the ship.
+	private bool sinking;
 
 	public ParticleEmitter Wake;
 
@@ -81,7 +83,7 @@ public class EnemyShipDestroyer : MonoBehaviour
 		else
 		{
 			// Starts another Die coroutine every step while Health is not positive, so sinking
-			// accumulates and several coroutines reach Instantiate and Destroy.
+			// accumulates; only the first coroutine reaches Instantiate and Destroy.
 			StartCoroutine(Die());
 		}
 	}
@@ -101,6 +103,8 @@ public class EnemyShipDestroyer : MonoBehaviour
 		rotation2 = this.Ship.transform.rotation;
 		rotation2.y += 0.004f;
 		this.Ship.transform.rotation = rotation2;
+		if (sinking) yield break;
+		sinking = true;
 		yield return new WaitForSeconds(1.4f);
 		Wake.emit = false;
 		yield return new WaitForSeconds(2.6f);

@@ -43,6 +43,8 @@ public class EnemyShipManOfWar : MonoBehaviour {
 	public ParticleEmitter Wake;
 	public int Health;
 	public GameObject Drop;
+	// Set by the first Die run, the only one that drops the loot and removes the ship.
+	private bool sinking;
 
 	void FixedUpdate () {
 	
@@ -93,6 +95,8 @@ public class EnemyShipManOfWar : MonoBehaviour {
 		sinkRotation = Ship.transform.rotation;
 		sinkRotation.y += 0.004f;
 		Ship.transform.rotation = sinkRotation;
+		if (sinking) yield break;
+		sinking = true;
 		yield return new WaitForSeconds(1.4f);
 		// Stops the wake 1.4 s into a run. Drop and destruction follow 2.6 s later, 4 s after that
 		// run started.

@@ -28,6 +28,8 @@ public class EnemyShipScout : MonoBehaviour {
 	public bool reloading;
 	public int Health;
 	public GameObject Drop;
+	// Set by the first Die run, the only one that drops the loot and removes the ship.
+	private bool sinking;
 	public ParticleEmitter Wake;
 	
 	/// <summary>
@@ -62,7 +64,7 @@ public class EnemyShipScout : MonoBehaviour {
 		else if (Health <= 0)
 		{
 			// Started again on every step while Health is at or below zero. Each run adds one
-			// small sink nudge, and each run ends by spawning Drop and destroying the ship.
+			// small sink nudge, and only the first run goes on to spawn Drop and destroy the ship.
 			StartCoroutine(Die());
 		}
 	}
@@ -78,6 +80,8 @@ public class EnemyShipScout : MonoBehaviour {
 		sinkRotation = Ship.transform.rotation;
 		sinkRotation.y += 0.004f;
 		Ship.transform.rotation = sinkRotation;
+		if (sinking) yield break;
+		sinking = true;
 		yield return new WaitForSeconds(1.4f);
 		Wake.emit = false;
 		yield return new WaitForSeconds(2.6f);
