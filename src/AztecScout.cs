@@ -138,13 +138,13 @@ public class AztecScout : MonoBehaviour
 		// side.
 		if (!(playerDist >= 10))
 		{
-			Quaternion rotation = gameObject.transform.rotation;
+			Vector3 rotation = gameObject.transform.eulerAngles;
 			float y = rotation.y;
 			float strafeRotation = y + 20;
-			float smoothedY = Mathf.SmoothStep(gameObject.transform.rotation.y, strafeRotation, Time.deltaTime);
-			Quaternion rotation2 = gameObject.transform.rotation;
+			float smoothedY = Mathf.SmoothStep(gameObject.transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			Vector3 rotation2 = gameObject.transform.eulerAngles;
 			rotation2.y = smoothedY;
-			gameObject.transform.rotation = rotation2;
+			gameObject.transform.eulerAngles = rotation2;
 			gameObject.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 2);
 		}
 		RaycastHit hit = default(RaycastHit);

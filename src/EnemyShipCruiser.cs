@@ -169,7 +169,7 @@ public class EnemyShipCruiser : MonoBehaviour
 	public virtual System.Collections.IEnumerator AttackPlayer()
 	{
 		Quaternion targetRotation = default(Quaternion);
-		Quaternion rotation = default(Quaternion);
+		Vector3 rotation = default(Vector3);
 		float playerDist = Vector3.Distance(base.transform.position, player.transform.position);
 		// At exactly 10 units neither steering branch runs and no thrust is applied.
 		if (playerDist > 10f)
@@ -180,15 +180,15 @@ public class EnemyShipCruiser : MonoBehaviour
 		}
 		if (playerDist < 10f)
 		{
-			rotation = base.transform.rotation;
-			// This is the quaternion y component, not an angle; adding 10 and smoothing by
-			// deltaTime nudges it upward each step, which makes the ship circle.
+			rotation = base.transform.eulerAngles;
+			// The heading in degrees; adding 10 and smoothing by deltaTime turns it a little
+			// further round each step, which makes the ship circle.
 			float strafeRotation = rotation.y;
 			strafeRotation += 10f;
-			float y = Mathf.SmoothStep(base.transform.rotation.y, strafeRotation, Time.deltaTime);
-			rotation = base.transform.rotation;
+			float y = Mathf.SmoothStep(base.transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			rotation = base.transform.eulerAngles;
 			rotation.y = y;
-			base.transform.rotation = rotation;
+			base.transform.eulerAngles = rotation;
 			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		RaycastHit hit = default(RaycastHit);

@@ -155,7 +155,7 @@ public class EnemyShipDestroyer : MonoBehaviour
 	public virtual System.Collections.IEnumerator AttackPlayer()
 	{
 		Quaternion targetRotation = default(Quaternion);
-		Quaternion rotation = default(Quaternion);
+		Vector3 rotation = default(Vector3);
 		float playerDist = Vector3.Distance(base.transform.position, player.transform.position);
 		// At exactly 10 units neither branch runs and no thrust is applied.
 		if (playerDist > 10f)
@@ -166,15 +166,15 @@ public class EnemyShipDestroyer : MonoBehaviour
 		}
 		if (playerDist < 10f)
 		{
-			rotation = base.transform.rotation;
-			// Quaternion y component, not an angle; nudging it by 30 through SmoothStep makes the
-			// ship circle faster than the cruiser's 10.
+			rotation = base.transform.eulerAngles;
+			// The heading in degrees; nudging it by 30 through SmoothStep makes the ship circle
+			// faster than the cruiser's 10.
 			float strafeRotation = rotation.y;
 			strafeRotation += 30f;
-			float y = Mathf.SmoothStep(base.transform.rotation.y, strafeRotation, Time.deltaTime);
-			rotation = base.transform.rotation;
+			float y = Mathf.SmoothStep(base.transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			rotation = base.transform.eulerAngles;
 			rotation.y = y;
-			base.transform.rotation = rotation;
+			base.transform.eulerAngles = rotation;
 			base.rigidbody.AddRelativeForce(Vector3.forward * 4f);
 		}
 		RaycastHit hit = default(RaycastHit);

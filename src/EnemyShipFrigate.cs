@@ -157,7 +157,7 @@ public class EnemyShipFrigate : MonoBehaviour
 	public virtual System.Collections.IEnumerator AttackPlayer()
 	{
 		Quaternion targetRotation = default(Quaternion);
-		Quaternion rotation = default(Quaternion);
+		Vector3 rotation = default(Vector3);
 		float playerDist = Vector3.Distance(base.transform.position, player.transform.position);
 		if (playerDist > 10f)
 		{
@@ -167,15 +167,15 @@ public class EnemyShipFrigate : MonoBehaviour
 		}
 		if (playerDist < 10f)
 		{
-			rotation = base.transform.rotation;
+			rotation = base.transform.eulerAngles;
 			float strafeRotation = rotation.y;
-			// Quaternion y component, not an angle; a nudge of 20 places this circling between the
-			// cruiser and destroyer.
+			// The heading in degrees; a nudge of 20 places this circling between the cruiser and
+			// destroyer.
 			strafeRotation += 20f;
-			float y = Mathf.SmoothStep(base.transform.rotation.y, strafeRotation, Time.deltaTime);
-			rotation = base.transform.rotation;
+			float y = Mathf.SmoothStep(base.transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			rotation = base.transform.eulerAngles;
 			rotation.y = y;
-			base.transform.rotation = rotation;
+			base.transform.eulerAngles = rotation;
 			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		RaycastHit hit = default(RaycastHit);

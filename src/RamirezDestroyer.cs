@@ -147,13 +147,13 @@ public class RamirezDestroyer : MonoBehaviour
         }
         if (!(playerDist >= 10))
         {
-            // This adds 30 to the quaternion's y component rather than to an angle, and SmoothStep
-            // with deltaTime moves only a small fraction toward it.
-            float strafeRotation = transform.rotation.y + 30;
-            float smoothedY = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-            Quaternion rotation = transform.rotation;
+            // This adds 30 degrees to the heading, and SmoothStep with deltaTime moves only a small
+            // fraction toward it.
+            float strafeRotation = transform.eulerAngles.y + 30;
+            float smoothedY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+            Vector3 rotation = transform.eulerAngles;
             rotation.y = smoothedY;
-            transform.rotation = rotation;
+            transform.eulerAngles = rotation;
             rigidbody.AddRelativeForce(Vector3.forward * 4);
         }
         RaycastHit hit = new RaycastHit();

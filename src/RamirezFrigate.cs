@@ -123,12 +123,12 @@ public class RamirezFrigate : MonoBehaviour
         }
         if (!(playerDist >= 10))
         {
-            // Adds 20 to the raw quaternion y component, not to an angle in degrees.
-            float strafeRotation = transform.rotation.y + 20;
-            float smoothedY = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-            Quaternion rotation = transform.rotation;
+            // Turns the heading toward 20 degrees further round, a small part of it each step.
+            float strafeRotation = transform.eulerAngles.y + 20;
+            float smoothedY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+            Vector3 rotation = transform.eulerAngles;
             rotation.y = smoothedY;
-            transform.rotation = rotation;
+            transform.eulerAngles = rotation;
             rigidbody.AddRelativeForce(Vector3.forward * 3);
         }
         RaycastHit hit = new RaycastHit();

@@ -117,13 +117,13 @@ public class VayneManOfWar : MonoBehaviour {
 		}
 		if(playerDist < 14){
 
-			Quaternion strafeRotation = transform.rotation;
-			// Adds 30 to a raw quaternion component, then smooths it from the current value,
-			// nudging the heading rather than turning 30 degrees.
+			Vector3 strafeRotation = transform.eulerAngles;
+			// Adds 30 degrees to the heading, then smooths it from the current value, nudging the
+			// heading a small part of the way.
 			strafeRotation.y += 30;
 			
-			strafeRotation.y = Mathf.SmoothStep(transform.rotation.y, strafeRotation.y, Time.deltaTime);
-			transform.rotation = strafeRotation;
+			strafeRotation.y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation.y, Time.deltaTime);
+			transform.eulerAngles = strafeRotation;
 
 			this.rigidbody.AddRelativeForce(Vector3.forward * 5);
 

@@ -161,13 +161,12 @@ public class EnemyShipManOfWar : MonoBehaviour {
 		}
 		if(playerDist < 10)
 		{
-			// This adds 30 to a raw quaternion component, not 30 degrees. The result is assigned
-			// straight back into the rotation.
-			float strafeRotation = transform.rotation.y + 30;
-			float temp = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-			Quaternion strafe = transform.rotation;
+			// This turns the heading toward 30 degrees further round, a small part of it each step.
+			float strafeRotation = transform.eulerAngles.y + 30;
+			float temp = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			Vector3 strafe = transform.eulerAngles;
 			strafe.y = temp;
-			transform.rotation = strafe;
+			transform.eulerAngles = strafe;
 
 			rigidbody.AddRelativeForce(Vector3.forward * 5);
 		}

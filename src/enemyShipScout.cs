@@ -140,12 +140,12 @@ public class EnemyShipScout : MonoBehaviour {
 		}
 		if(playerDist < 10)
 		{
-			// This adds 20 to the quaternion's y component, not 20 degrees.
-			float strafeRotation = transform.rotation.y + 20;
-			float temp = Mathf.SmoothStep(transform.rotation.y, strafeRotation, Time.deltaTime);
-			Quaternion strafe = transform.rotation;
+			// This turns the heading toward 20 degrees further round.
+			float strafeRotation = transform.eulerAngles.y + 20;
+			float temp = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			Vector3 strafe = transform.eulerAngles;
 			strafe.y = temp;
-			transform.rotation = strafe;
+			transform.eulerAngles = strafe;
 			
 			rigidbody.AddRelativeForce(Vector3.forward * 2);
 		}

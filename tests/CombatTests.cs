@@ -173,6 +173,12 @@ public class CombatTests : Game
         Host.Frame();
         Assert.False(ramirez);
         Assert.Empty(All("Drop(Clone)"));
+
+        RamirezFrigate frigate = Rig<RamirezFrigate>("RamirezFrigate", new Vector3(500, 0, 500), "CannonBall1");
+        frigate.transform.rotation = Quaternion.LookRotation(-Vector3.forward);
+        Player.transform.position = frigate.transform.position + new Vector3(8, 0, 0);
+        Host.Frames(20);
+        Assert.True(frigate.transform.forward.x < -0.005f);
     }
 
     [Fact]

@@ -37,6 +37,7 @@ public class KrakenTests : Game
     {
         ShipControl ship = Start();
         ship.Health = 1000;
+        Object.Destroy(Find<EnemyShipFrigate>("EnemyShip").gameObject);
         KrakenBoss boss = BuildKraken(new Vector3(0, 0, 60));
         MusicMan music = Find<MusicMan>("Music");
         ShipCamera cam = Find<ShipCamera>("CameraPivot");

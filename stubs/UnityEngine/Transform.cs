@@ -48,6 +48,12 @@ namespace UnityEngine
             }
         }
 
+        public Vector3 eulerAngles
+        {
+            get { return rotation.EulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
         public Vector3 localEulerAngles
         {
             get { return localRot.EulerAngles; }
