@@ -223,8 +223,8 @@ public class EnemyShipFrigate : MonoBehaviour
 		Going = true;
 		while (Vector3.Distance(base.transform.position, GoLocation.position) > 3f)
 		{
-			// Called every loop pass, so the clip restarts each step while travelling.
-			base.audio.Play();
+			// Started again only once the clip has ended, so it is not cut off while travelling.
+			if (!base.audio.isPlaying) base.audio.Play();
 			Quaternion targetRotation = Quaternion.LookRotation(GoLocation.position - base.transform.position);
 			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, targetRotation, Time.deltaTime);
 			base.rigidbody.AddRelativeForce(Vector3.forward * 5f);

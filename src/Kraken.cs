@@ -20,9 +20,11 @@ public class Kraken : UnityEngine.MonoBehaviour
     {
         if (Player == null)
         {
-            // Looked up lazily each frame until found; FindWithTag returns null when no object is
-            // tagged Player, and reading its transform then throws.
-            Player = UnityEngine.GameObject.FindWithTag("Player").transform;
+            // Looked up lazily each frame until found; while no object is tagged Player, the body
+            // waits.
+            UnityEngine.GameObject found = UnityEngine.GameObject.FindWithTag("Player");
+            if (found == null) return;
+            Player = found.transform;
         }
         if (Alive)
         {
@@ -85,7 +87,8 @@ public class Kraken : UnityEngine.MonoBehaviour
             Col.center = center;
         }
         yield return new UnityEngine.WaitForSeconds(animation["Dive"].length);
-        Diving = false;
+        // A Kraken that died meanwhile stays Diving, so a pending Roar does not play.
+        if (Alive) Diving = false;
     }
     public virtual void Die()
     {

@@ -131,7 +131,7 @@ public class ShipControl : MonoBehaviour
 			tilt = transform.rotation;
 			tilt.y = transform.rotation.y + 0.001f;
 			transform.rotation = tilt;
-			yield return typeof(WaitForFixedUpdate);
+			yield return new WaitForFixedUpdate();
 		}
 		GameObject.Find("PlayerSave").SendMessage("Load");
 		moveJoystick.enabled = true;

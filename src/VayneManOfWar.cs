@@ -55,8 +55,7 @@ public class VayneManOfWar : MonoBehaviour {
 			FollowWaypoints();
 		}
 		else{
-			// At exactly 45 health neither branch runs and the ship stands still.
-			if(playerDist < 40 && Health < 45){
+			if(playerDist < 40 && Health <= 45){
 				StartCoroutine(AttackPlayer());
 			}
 		}

@@ -182,7 +182,7 @@ public class CombatTests : Game
     }
 
     [Fact]
-    public void VayneAttacksOnlyUnder45HealthAndHullCollision2HitsEveryNamedEnemy()
+    public void VayneAttacksOnlyAtOrUnder45HealthAndHullCollision2HitsEveryNamedEnemy()
     {
         ShipControl ship = Start();
         VayneManOfWar vayne = Rig<VayneManOfWar>("Vayne", new Vector3(200, 0, 0), "CannonBall4");
