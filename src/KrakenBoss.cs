@@ -34,7 +34,8 @@ public class KrakenBoss : MonoBehaviour
 	{
 		if (object.ReferenceEquals(Player, null))
 		{
-			Player = GameObject.FindWithTag("Player").transform;
+			GameObject found = GameObject.FindWithTag("Player");
+			if (found) Player = found.transform;
 		}
 	}
 	

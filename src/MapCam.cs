@@ -37,9 +37,10 @@ public class MapCam : MonoBehaviour
 				}
 			}
 		}else {
-			// Looked up again every step, so a player tagged object must always exist outside map
-			// mode.
-			Player = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+			// Looked up again every step; while no player tagged object exists, the camera stays.
+			GameObject found = GameObject.FindWithTag("Player");
+			if (found == null) return;
+			Player = (Transform)found.GetComponent(typeof(Transform));
 			x = Player.position.x;
 			position = this.transform.position;
 			position.x = x;

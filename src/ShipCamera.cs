@@ -35,8 +35,9 @@ public class ShipCamera : MonoBehaviour
         yield return new WaitForSeconds(2f);
         if (target == null)
         {
-            // Throws if no object tagged "Player" exists when the wait ends.
-            target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+            // If no object is tagged "Player" when the wait ends, a later search tries again.
+            GameObject found = GameObject.FindWithTag("Player");
+            if (found) target = (Transform)found.GetComponent(typeof(Transform));
         }
     }
 }

@@ -13,12 +13,14 @@ public class Tenticle : MonoBehaviour
 
     public void Update ()
     {
-        // Both references are looked up together, and this throws if no object tagged "Player"
-        // exists.
+        // Both references are looked up together; while no object is tagged "Player", the
+        // tentacle waits.
         if (Player == null)
         {
-            Player = GameObject.FindWithTag("Player").transform;
-            PlayerShip = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
+            GameObject found = GameObject.FindWithTag("Player");
+            if (found == null) return;
+            Player = found.transform;
+            PlayerShip = (ShipControl)found.GetComponent(typeof(ShipControl));
         }
         transform.rotation = Quaternion.LookRotation(Player.position - transform.position);
     }
