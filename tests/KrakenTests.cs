@@ -4,7 +4,7 @@ using static QuestParts;
 
 public class KrakenTests : Game
 {
-    static KrakenBoss BuildKraken(Vector3 at)
+    internal static KrakenBoss BuildKraken(Vector3 at)
     {
         GameObject o = World.Make("KrakenBoss", at);
         KrakenBoss boss = o.AddComponent<KrakenBoss>();

@@ -92,4 +92,33 @@ public class ReplayTests : Game
         Assert.Equal("Comp3", PlayerPrefs.GetString("Quest6"));
         Assert.Equal("Comp1", PlayerPrefs.GetString("Quest3"));
     }
+
+    [Fact]
+    public void Quest5ReplayAfterTheKrakenRaisesItsOwnKey()
+    {
+        ShipControl ship = Start();
+        Scenery();
+        ship.Health = 1000;
+        PlayerPrefs.SetString("Quest3", "Comp1");
+        PlayerPrefs.SetString("Quest5", "Comp1");
+        GameObject o = World.Make("Quest5Replay", Vector3.zero);
+        Quest5Replay replay = o.AddComponent<Quest5Replay>();
+        replay.QuestTrigger = Trigger("QuestTrigger", new Vector3(547, 0, -144), o.transform);
+        replay.Kraken = KrakenTests.BuildKraken(new Vector3(547, 0, -100));
+        replay.FinPos = World.Make("FinPos", new Vector3(600, 0, -120), o.transform).transform;
+        replay.QuestCompTrigger = Trigger("QuestCompTrigger", new Vector3(600, 0, -120), o.transform);
+        replay.QuestCompMsg = Dialog<QuestMessage>("QuestCompMsg", o.transform);
+        Assert.True(Until(() => replay.QuestTrigger.collider.enabled, 50));
+        Visit(replay.QuestTrigger);
+        replay.Kraken.Defeat = true;
+        Assert.True(Until(() => replay.QuestCompTrigger.collider.enabled, 500));
+        Host.Frames(60);
+        Visit(replay.QuestCompTrigger);
+        Assert.True(Until(() => replay.QuestCompMsg.animation.IsPlaying("QuestMessageOpen"), 10));
+        Tap(replay.QuestCompMsg.Button);
+        Host.Frame();
+        Assert.False(replay);
+        Assert.Equal("Comp2", PlayerPrefs.GetString("Quest5"));
+        Assert.Equal("Comp1", PlayerPrefs.GetString("Quest3"));
+    }
 }
