@@ -14,7 +14,7 @@ public class DeleteSave : MonoBehaviour
 						for (x = Touches.Length; i < x; i++) {
 								// Fires on touch release over this texture, then clears every
 								// saved key before the scene reloads.
-								if (((Touches[i].phase == TouchPhase.Ended) && ((GUITexture)this.guiTexture).HitTest(Touches[i].position))) {
+								if (((Touches[i].phase == TouchPhase.Ended) && guiTexture.HitTest(Touches[i].position))) {
 										PlayerPrefs.DeleteAll();
 										// After the wipe the quest key is written back, so a reset
 										// game starts at this quest rather than with no quest set.

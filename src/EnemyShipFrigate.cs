@@ -63,7 +63,7 @@ public class EnemyShipFrigate : MonoBehaviour
 		float distance = 0f;
 		if (Health > 0)
 		{
-			if ((UnityEngine.Object)player != (UnityEngine.Object)null)
+			if (player != null)
 			{
 				distance = Vector3.Distance(base.transform.position, player.transform.position);
 			}

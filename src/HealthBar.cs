@@ -16,9 +16,9 @@ public class HealthBar : MonoBehaviour
 						// Width is 0.3% of screen width per health point, so 100 health on a
 						// 1000-pixel screen is 300 pixels.
 						float l = player.Health * 0.003f * Screen.width;
-						Rect pixelInset = ((GUITexture)this.guiTexture).pixelInset;
+						Rect pixelInset = guiTexture.pixelInset;
 						pixelInset.width = l;
-						((GUITexture)this.guiTexture).pixelInset = pixelInset;
+						guiTexture.pixelInset = pixelInset;
 				}
 		}
 }

@@ -25,9 +25,9 @@ public class KrakenBoss : MonoBehaviour
 	
 	public virtual void  Start()
 	{
-		Joystick = ((FloatingJoystick) GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick)));
-		Cam = ((ShipCamera) GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera)));
-		Music = ((MusicMan) GameObject.Find("Music").GetComponent(typeof(MusicMan)));
+		Joystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
+		Cam = (ShipCamera)GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
+		Music = (MusicMan)GameObject.Find("Music").GetComponent(typeof(MusicMan));
 	}
 	
 	public virtual void  Update()

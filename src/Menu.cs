@@ -25,32 +25,32 @@ public class Menu : MonoBehaviour
 		if (Input.touchCount > 0) {
 			// Only the first touch is read, so a second finger cannot press buttons.
 			Touch = Input.touches[0];
-			if (((this.MenuMode == "Closed") && (Touch.phase == TouchPhase.Began) && ((GUITexture)this.Pause).HitTest(Touch.position))) {
+			if (((this.MenuMode == "Closed") && (Touch.phase == TouchPhase.Began) && Pause.HitTest(Touch.position))) {
 				StartCoroutine(OpenMenu());
 			}
 			if ((this.MenuMode == "Open")) {
 				// Both the pause and the resume texture close the menu.
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.Pause).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && Pause.HitTest(Touch.position))) {
 					CloseMenu();
 				}
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.Resume).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && Resume.HitTest(Touch.position))) {
 					CloseMenu();
 				}
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.New1).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && New1.HitTest(Touch.position))) {
 					StartCoroutine(NewMenu());
 				}
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.Credits).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && Credits.HitTest(Touch.position))) {
 					StartCoroutine(CreditsMenu());
 				}
 				
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.Exit).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && Exit.HitTest(Touch.position))) {
 					ExitGame();
 				}
 			}
 			
 			if ((this.MenuMode == "Credits")) {
 				
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.Back).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && Back.HitTest(Touch.position))) {
 					GoBack();
 				}
 			}
@@ -58,11 +58,11 @@ public class Menu : MonoBehaviour
 			
 			if ((this.MenuMode == "New")) {
 				
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.New2).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && New2.HitTest(Touch.position))) {
 					New();
 				}
 				
-				if (((Touch.phase == TouchPhase.Began) && ((GUITexture)this.Back).HitTest(Touch.position))) {
+				if (((Touch.phase == TouchPhase.Began) && Back.HitTest(Touch.position))) {
 					GoBack();
 				}
 			}

@@ -28,12 +28,12 @@ public class Quest4 : MonoBehaviour {
 	public AztecFrigate LastShip;
 	
 	public virtual IEnumerator Start () {
-		Joystick = (GameObject.Find("Joystick").GetComponent("FloatingJoystick") as FloatingJoystick);
-		Cam = (GameObject.Find("CameraPivot").GetComponent("ShipCamera") as ShipCamera);
-		Map = (GameObject.Find("Map").GetComponent("MiniMap") as MiniMap);
-		QuestGate = (GameObject.Find("TikenharuGate").GetComponent("Gate") as Gate);
-		Music = (GameObject.Find("Music").GetComponent("MusicMan") as MusicMan);
-		Icon = (GameObject.Find("QuestIconTikenharu").GetComponent("QuestIcon") as QuestIcon);
+		Joystick = GameObject.Find("Joystick").GetComponent("FloatingJoystick") as FloatingJoystick;
+		Cam = GameObject.Find("CameraPivot").GetComponent("ShipCamera") as ShipCamera;
+		Map = GameObject.Find("Map").GetComponent("MiniMap") as MiniMap;
+		QuestGate = GameObject.Find("TikenharuGate").GetComponent("Gate") as Gate;
+		Music = GameObject.Find("Music").GetComponent("MusicMan") as MusicMan;
+		Icon = GameObject.Find("QuestIconTikenharu").GetComponent("QuestIcon") as QuestIcon;
 		// The inner wait can never loop, since the outer test already saw "Active"; any other
 		// state skips straight to the "Active2" check.
 		if (PlayerPrefs.GetString("Quest4") == "Active") {
@@ -44,7 +44,7 @@ public class Quest4 : MonoBehaviour {
 			// Starting the close on the gate itself keeps it running apart from this quest's
 			// coroutine.
 			QuestGate.StartCoroutine(QuestGate.Close());
-			Map.Objective = new Vector3(106, 11, (- 61));
+			Map.Objective = new Vector3(106, 11, -61);
 			while (!QuestTrigger.enter) {
 				yield return null;
 			}
@@ -56,25 +56,25 @@ public class Quest4 : MonoBehaviour {
 				yield return null;
 			}
 			// Hands the camera back to the player ship after the San Pedro view.
-			Cam.target = (GameObject.FindWithTag("Player").GetComponent("Transform") as Transform);
+			Cam.target = GameObject.FindWithTag("Player").GetComponent("Transform") as Transform;
 			Joystick.enabled = true;
 			// Saving "Active2" here lets a reload resume at the battle stage and skip the intro.
 			PlayerPrefs.SetString("Quest4", "Active2");
 		}
 		if (PlayerPrefs.GetString("Quest4") == "Active2") {
-			Map.Objective = new Vector3(250, 11, (- 290));
+			Map.Objective = new Vector3(250, 11, -290);
 			while (!StartTrigger.enter) {
 				yield return null;
 			}
 			Music.StartCoroutine(Music.PlayBattle());
-			Map.Objective = new Vector3(470, 11, (- 318));
+			Map.Objective = new Vector3(470, 11, -318);
 			while (!EventTrigger.enter) {
 				yield return null;
 			}
-			WhyAttackSpeech.Target = (GameObject.FindWithTag("Player").GetComponent("Transform") as Transform);
+			WhyAttackSpeech.Target = GameObject.FindWithTag("Player").GetComponent("Transform") as Transform;
 			WhyAttackSpeech.Speak();
 			yield return new WaitForSeconds(3.5f);
-			InvestigateSpeech.Target = (GameObject.FindWithTag("Player").GetComponent("Transform") as Transform);
+			InvestigateSpeech.Target = GameObject.FindWithTag("Player").GetComponent("Transform") as Transform;
 			InvestigateSpeech.Speak();
 			// Waits on LastShip only; at zero or below health the completion trigger is armed.
 			while (LastShip.Health > 0) {

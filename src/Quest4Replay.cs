@@ -27,31 +27,31 @@ public class Quest4Replay : MonoBehaviour {
 	public ShipControl PlayerStats;
 	
 	public virtual IEnumerator Start () {
-		Joystick = (GameObject.Find("Joystick").GetComponent("FloatingJoystick") as FloatingJoystick);
-		Cam = (GameObject.Find("CameraPivot").GetComponent("ShipCamera") as ShipCamera);
-		Map = (GameObject.Find("Map").GetComponent("MiniMap") as MiniMap);
-		QuestGate = (GameObject.Find("TikenharuGate").GetComponent("Gate") as Gate);
-		Music = (GameObject.Find("Music").GetComponent("MusicMan") as MusicMan);
-		Icon = (GameObject.Find("QuestIconTikenharu").GetComponent("QuestIcon") as QuestIcon);
-		Player = (GameObject.FindWithTag("Player").GetComponent("Transform") as Transform);
-		PlayerStats = (GameObject.FindWithTag("Player").GetComponent("ShipControl") as ShipControl);
+		Joystick = GameObject.Find("Joystick").GetComponent("FloatingJoystick") as FloatingJoystick;
+		Cam = GameObject.Find("CameraPivot").GetComponent("ShipCamera") as ShipCamera;
+		Map = GameObject.Find("Map").GetComponent("MiniMap") as MiniMap;
+		QuestGate = GameObject.Find("TikenharuGate").GetComponent("Gate") as Gate;
+		Music = GameObject.Find("Music").GetComponent("MusicMan") as MusicMan;
+		Icon = GameObject.Find("QuestIconTikenharu").GetComponent("QuestIcon") as QuestIcon;
+		Player = GameObject.FindWithTag("Player").GetComponent("Transform") as Transform;
+		PlayerStats = GameObject.FindWithTag("Player").GetComponent("ShipControl") as ShipControl;
 		// Puts the player near the first challenge marker at (250, 11, -290).
-		Player.position = new Vector3(244, 2.1f, (- 242));
+		Player.position = new Vector3(244, 2.1f, -242);
 		// Uses the challenge marker, leaving the story objective untouched.
 		Map.ChallengeActive = true;
-		Map.Challenge = new Vector3(250, 11, (- 290));
+		Map.Challenge = new Vector3(250, 11, -290);
 		while (!StartTrigger.enter) {
 			yield return null;
 		}
 		Music.StartCoroutine(Music.PlayBattle());
-		Map.Challenge = new Vector3(470, 11, (- 318));
+		Map.Challenge = new Vector3(470, 11, -318);
 		while (!EventTrigger.enter) {
 			yield return null;
 		}
-		WhyAttackSpeech.Target = (GameObject.FindWithTag("Player").GetComponent("Transform") as Transform);
+		WhyAttackSpeech.Target = GameObject.FindWithTag("Player").GetComponent("Transform") as Transform;
 		WhyAttackSpeech.Speak();
 		yield return new WaitForSeconds(3.5f);
-		InvestigateSpeech.Target = (GameObject.FindWithTag("Player").GetComponent("Transform") as Transform);
+		InvestigateSpeech.Target = GameObject.FindWithTag("Player").GetComponent("Transform") as Transform;
 		InvestigateSpeech.Speak();
 		while (LastShip.Health > 0) {
 			yield return null;

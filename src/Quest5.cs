@@ -25,19 +25,19 @@ public class Quest5 : MonoBehaviour {
 	public GameObject NextQuest;
 	
 	public virtual IEnumerator Start () {
-		Joystick = (GameObject.Find("Joystick").GetComponent("FloatingJoystick") as FloatingJoystick);
-		Cam = (GameObject.Find("CameraPivot").GetComponent("ShipCamera") as ShipCamera);
-		Map = (GameObject.Find("Map").GetComponent("MiniMap") as MiniMap);
-		Music = (GameObject.Find("Music").GetComponent("MusicMan") as MusicMan);
-		Treasure = (GameObject.Find("Treasures").GetComponent("TreasureSpawner") as TreasureSpawner);
-		Icon = (GameObject.Find("QuestIconKraken").GetComponent("QuestIcon") as QuestIcon);
-		Store = (GameObject.Find("Shop").GetComponent("Shop") as Shop);
+		Joystick = GameObject.Find("Joystick").GetComponent("FloatingJoystick") as FloatingJoystick;
+		Cam = GameObject.Find("CameraPivot").GetComponent("ShipCamera") as ShipCamera;
+		Map = GameObject.Find("Map").GetComponent("MiniMap") as MiniMap;
+		Music = GameObject.Find("Music").GetComponent("MusicMan") as MusicMan;
+		Treasure = GameObject.Find("Treasures").GetComponent("TreasureSpawner") as TreasureSpawner;
+		Icon = GameObject.Find("QuestIconKraken").GetComponent("QuestIcon") as QuestIcon;
+		Store = GameObject.Find("Shop").GetComponent("Shop") as Shop;
 		// Holds here until quest 4 writes "Active", which may happen in the same session.
 		while (PlayerPrefs.GetString("Quest5") != "Active") {
 			yield return null;
 		}
 		QuestTrigger.enabled = true;
-		Map.Objective = new Vector3(547, 11, (- 144));
+		Map.Objective = new Vector3(547, 11, -144);
 		while (!QuestTrigger.enter) {
 			yield return null;
 		}
@@ -46,14 +46,14 @@ public class Quest5 : MonoBehaviour {
 		while (!Kraken.Defeat) {
 			yield return null;
 		}
-		Map.Objective = new Vector3(600, 11, (- 120));
+		Map.Objective = new Vector3(600, 11, -120);
 		// Shows FinPos for three seconds in all; the completion trigger is armed one second before
 		// the camera returns.
 		Cam.target = FinPos;
 		yield return new WaitForSeconds(2);
 		QuestCompTrigger.enabled = true;
 		yield return new WaitForSeconds(1);
-		Cam.target = (GameObject.FindWithTag("Player").GetComponent("Transform") as Transform);
+		Cam.target = GameObject.FindWithTag("Player").GetComponent("Transform") as Transform;
 		while (!QuestCompTrigger.enter) {
 			yield return null;
 		}

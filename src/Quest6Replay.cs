@@ -39,16 +39,16 @@ public class Quest6Replay : MonoBehaviour
         // Scene objects are looked up by name and tag at run time, so renaming "Joystick",
         // "CameraPivot", "Map", "TeraGate", "Music", "Treasures", "QuestIconTerasia", "Shop" or
         // the "Player" tag breaks this coroutine before the mission starts.
-        this.Joystick = ((FloatingJoystick)(UnityEngine.GameObject.Find("Joystick") as GameObject).GetComponent(typeof(FloatingJoystick)));
-        Cam = ((ShipCamera)(UnityEngine.GameObject.Find("CameraPivot") as GameObject).GetComponent(typeof(ShipCamera)));
-        Map = ((MiniMap)(UnityEngine.GameObject.Find("Map") as GameObject).GetComponent(typeof(MiniMap)));
-        QuestGate = ((Gate)(UnityEngine.GameObject.Find("TeraGate") as GameObject).GetComponent(typeof(Gate)));
-        Music = ((MusicMan)(UnityEngine.GameObject.Find("Music") as GameObject).GetComponent(typeof(MusicMan)));
-        this.Treasure = ((TreasureSpawner)(UnityEngine.GameObject.Find("Treasures") as GameObject).GetComponent(typeof(TreasureSpawner)));
-        Icon = ((QuestIcon)(UnityEngine.GameObject.Find("QuestIconTerasia") as GameObject).GetComponent(typeof(QuestIcon)));
-        Store = ((Shop)(UnityEngine.GameObject.Find("Shop") as GameObject).GetComponent(typeof(Shop)));
-        Player = ((Transform)(UnityEngine.GameObject.FindWithTag("Player") as GameObject).GetComponent(typeof(Transform)));
-        PlayerStats = ((ShipControl)(UnityEngine.GameObject.FindWithTag("Player") as GameObject).GetComponent(typeof(ShipControl)));
+        this.Joystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
+        Cam = (ShipCamera)GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
+        Map = (MiniMap)GameObject.Find("Map").GetComponent(typeof(MiniMap));
+        QuestGate = (Gate)GameObject.Find("TeraGate").GetComponent(typeof(Gate));
+        Music = (MusicMan)GameObject.Find("Music").GetComponent(typeof(MusicMan));
+        this.Treasure = (TreasureSpawner)GameObject.Find("Treasures").GetComponent(typeof(TreasureSpawner));
+        Icon = (QuestIcon)GameObject.Find("QuestIconTerasia").GetComponent(typeof(QuestIcon));
+        Store = (Shop)GameObject.Find("Shop").GetComponent(typeof(Shop));
+        Player = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
+        PlayerStats = (ShipControl)GameObject.FindWithTag("Player").GetComponent(typeof(ShipControl));
         // The player is moved to the mission start before the gate closes, so the ship begins
         // inside the closed area.
         Player.position = new Vector3(-305f, 2.1f, 70f);
@@ -86,7 +86,7 @@ public class Quest6Replay : MonoBehaviour
         // seconds before the background music returns.
         QuestGate.StartCoroutine_Auto(QuestGate.Close());
         yield return new WaitForSeconds(2f);
-        EscapeBubble.Target = ((Transform)(UnityEngine.GameObject.FindWithTag("Player") as GameObject).GetComponent(typeof(Transform)));
+        EscapeBubble.Target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
         EscapeSpeech.Play("SpeechBubble");
         yield return new WaitForSeconds(4f);
         Music.StartCoroutine_Auto(Music.PlayBackground());
@@ -96,7 +96,7 @@ public class Quest6Replay : MonoBehaviour
         yield return new WaitForSeconds(1f);
         this.QuestCompTrigger.enabled = true;
         yield return new WaitForSeconds(2f);
-        Cam.target = ((Transform)(UnityEngine.GameObject.FindWithTag("Player") as GameObject).GetComponent(typeof(Transform)));
+        Cam.target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
         while (!QuestCompTrigger.enter)
         {
             yield return null;

@@ -21,11 +21,11 @@ public class QuestDefault : MonoBehaviour
     public GameObject NextQuest;
     public virtual IEnumerator Start()
     {
-        this.Joystick = ((FloatingJoystick)(UnityEngine.GameObject.Find("Joystick") as GameObject).GetComponent(typeof(FloatingJoystick)));
-        Cam = ((ShipCamera)(UnityEngine.GameObject.Find("CameraPivot") as GameObject).GetComponent(typeof(ShipCamera)));
-        Map = ((MiniMap)(UnityEngine.GameObject.Find("Map") as GameObject).GetComponent(typeof(MiniMap)));
-        QuestGate = ((Gate)(UnityEngine.GameObject.Find("Gate") as GameObject).GetComponent(typeof(Gate)));
-        Music = ((MusicMan)(UnityEngine.GameObject.Find("Music") as GameObject).GetComponent(typeof(MusicMan)));
+        this.Joystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
+        Cam = (ShipCamera)GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
+        Map = (MiniMap)GameObject.Find("Map").GetComponent(typeof(MiniMap));
+        QuestGate = (Gate)GameObject.Find("Gate").GetComponent(typeof(Gate));
+        Music = (MusicMan)GameObject.Find("Music").GetComponent(typeof(MusicMan));
         // Waits every frame until the saved "CurrentQuest" is "Quest4", so this script can sit in
         // the scene idle until then.
         while (PlayerPrefs.GetString("CurrentQuest") != "Quest4")
@@ -51,7 +51,7 @@ public class QuestDefault : MonoBehaviour
         {
             yield return null;
         }
-        Cam.target = ((Transform)(UnityEngine.GameObject.FindWithTag("Player") as GameObject).GetComponent(typeof(Transform)));
+        Cam.target = (Transform)GameObject.FindWithTag("Player").GetComponent(typeof(Transform));
         this.Joystick.enabled = true;
         Map.Objective = new Vector3(-187f, 11f, -208f);
         while (!StartTrigger.enter)

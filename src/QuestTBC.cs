@@ -14,12 +14,12 @@ public class QuestTBC : MonoBehaviour
     public MeshRenderer QuestMarker;
     public virtual IEnumerator Start()
     {
-        this.Joystick = ((FloatingJoystick)(UnityEngine.GameObject.Find("Joystick") as GameObject).GetComponent(typeof(FloatingJoystick)));
-        Map = ((MiniMap)(UnityEngine.GameObject.Find("Map") as GameObject).GetComponent(typeof(MiniMap)));
-        Music = ((MusicMan)(UnityEngine.GameObject.Find("Music") as GameObject).GetComponent(typeof(MusicMan)));
+        this.Joystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
+        Map = (MiniMap)GameObject.Find("Map").GetComponent(typeof(MiniMap));
+        Music = (MusicMan)GameObject.Find("Music").GetComponent(typeof(MusicMan));
         // The marker renderer is found by the name "ObjectiveMarker" and hidden; this script never
         // re-enables it.
-        QuestMarker = ((MeshRenderer)(UnityEngine.GameObject.Find("ObjectiveMarker") as GameObject).GetComponent(typeof(MeshRenderer)));
+        QuestMarker = (MeshRenderer)GameObject.Find("ObjectiveMarker").GetComponent(typeof(MeshRenderer));
         this.QuestTrigger.enabled = true;
         Map.Objective = new Vector3(-298f, 11f, -285f);
         QuestMarker.enabled = false;
