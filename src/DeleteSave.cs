@@ -5,7 +5,7 @@ public class DeleteSave : MonoBehaviour
 {
 		public virtual void Update ()
 		{
-				UnityEngine.Touch[] Touches;
+				Touch[] Touches;
 				int i;
 				int x;
 				if (Input.touchCount > 0) {

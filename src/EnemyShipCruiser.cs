@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -71,7 +72,7 @@ public class EnemyShipCruiser : MonoBehaviour
 		{
 			if (player != null)
 			{
-				distance = Vector3.Distance(base.transform.position, player.transform.position);
+				distance = Vector3.Distance(transform.position, player.transform.position);
 			}
 			// At exactly 30 units neither branch runs, so the ship drifts for that step.
 			if (distance > 30f || player == null)
@@ -98,7 +99,7 @@ public class EnemyShipCruiser : MonoBehaviour
 	/// Nudges the hull down and tilts it once per call; the first call then after 1.4 s stops the
 	/// wake and after a further 2.6 s spawns the drop and destroys this object.
 	/// </summary>
-	public virtual System.Collections.IEnumerator Die()
+	public virtual IEnumerator Die()
 	{
 		Vector3 position = default(Vector3);
 		Quaternion rotation = default(Quaternion);
@@ -119,8 +120,8 @@ public class EnemyShipCruiser : MonoBehaviour
 		yield return new WaitForSeconds(1.4f);
 		Wake.emit = false;
 		yield return new WaitForSeconds(2.6f);
-		UnityEngine.Object.Instantiate(Drop, base.transform.position, base.transform.rotation);
-		UnityEngine.Object.Destroy(base.gameObject);
+		Instantiate(Drop, transform.position, transform.rotation);
+		Destroy(gameObject);
 	}
 
 	public virtual void FollowWaypoints()
@@ -130,105 +131,105 @@ public class EnemyShipCruiser : MonoBehaviour
 		// the next one within the same step.
 		if (currentWaypoint == 1)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint1.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint1.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint1.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint1.position) < 5f)
 			{
 				currentWaypoint = 2;
 			}
 		}
 		if (currentWaypoint == 2)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint2.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint2.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint2.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint2.position) < 5f)
 			{
 				currentWaypoint = 3;
 			}
 		}
 		if (currentWaypoint == 3)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint3.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint3.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint3.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint3.position) < 5f)
 			{
 				currentWaypoint = 4;
 			}
 		}
 		if (currentWaypoint == 4)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint4.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint4.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint4.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint4.position) < 5f)
 			{
 				currentWaypoint = 1;
 			}
 		}
 		// A Slerp factor of deltaTime turns a small fraction of the remaining angle each step,
 		// giving a slow easing turn.
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, toRotation, Time.deltaTime);
-		base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+		transform.rotation = Quaternion.Slerp(transform.rotation, toRotation, Time.deltaTime);
+		rigidbody.AddRelativeForce(Vector3.forward * 3f);
 	}
 
-	public virtual System.Collections.IEnumerator AttackPlayer()
+	public virtual IEnumerator AttackPlayer()
 	{
 		Quaternion targetRotation = default(Quaternion);
 		Vector3 rotation = default(Vector3);
-		float playerDist = Vector3.Distance(base.transform.position, player.transform.position);
+		float playerDist = Vector3.Distance(transform.position, player.transform.position);
 		// At exactly 10 units neither steering branch runs and no thrust is applied.
 		if (playerDist > 10f)
 		{
-			targetRotation = Quaternion.LookRotation(player.transform.position - base.transform.position);
-			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, targetRotation, Time.deltaTime);
-			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+			targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
+			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime);
+			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		if (playerDist < 10f)
 		{
-			rotation = base.transform.eulerAngles;
+			rotation = transform.eulerAngles;
 			// The heading in degrees; adding 10 and smoothing by deltaTime turns it a little
 			// further round each step, which makes the ship circle.
 			float strafeRotation = rotation.y;
 			strafeRotation += 10f;
-			float y = Mathf.SmoothStep(base.transform.eulerAngles.y, strafeRotation, Time.deltaTime);
-			rotation = base.transform.eulerAngles;
+			float y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			rotation = transform.eulerAngles;
 			rotation.y = y;
-			base.transform.eulerAngles = rotation;
-			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+			transform.eulerAngles = rotation;
+			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		RaycastHit hit = default(RaycastHit);
-		Debug.DrawRay(base.transform.position, base.transform.forward * 11f, Color.green);
+		Debug.DrawRay(transform.position, transform.forward * 11f, Color.green);
 		// Each cannon ray reaches 14 units while the debug line draws only 11, so hits can
 		// register beyond the drawn line.
-		if (Physics.Raycast(base.transform.position, base.transform.forward, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		if (Physics.Raycast(transform.position, transform.forward, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
 		{
-			base.audio.Play();
-			UnityEngine.Object.Instantiate(CannonBall, FrontCannonA.position + FrontCannonA.forward, FrontCannonA.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, FrontCannonB.position + FrontCannonB.forward, FrontCannonB.rotation);
+			audio.Play();
+			Instantiate(CannonBall, FrontCannonA.position + FrontCannonA.forward, FrontCannonA.rotation);
+			Instantiate(CannonBall, FrontCannonB.position + FrontCannonB.forward, FrontCannonB.rotation);
 			// Set before the wait so that coroutines started in the next steps see it and skip
 			// firing until the second has passed.
 			reloading = true;
 			yield return new WaitForSeconds(1f);
 			reloading = false;
 		}
-		Debug.DrawRay(base.transform.position, base.transform.right * 11f, Color.green);
+		Debug.DrawRay(transform.position, transform.right * 11f, Color.green);
 		// The starboard ray fires side cannons 6 to 10; the port ray below fires 1 to 5.
-		if (Physics.Raycast(base.transform.position, base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		if (Physics.Raycast(transform.position, transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
 		{
-			base.audio.Play();
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon6.position + SideCannon6.forward, SideCannon6.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon7.position + SideCannon7.forward, SideCannon7.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon8.position + SideCannon8.forward, SideCannon8.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon9.position + SideCannon9.forward, SideCannon9.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon10.position + SideCannon10.forward, SideCannon10.rotation);
+			audio.Play();
+			Instantiate(CannonBall, SideCannon6.position + SideCannon6.forward, SideCannon6.rotation);
+			Instantiate(CannonBall, SideCannon7.position + SideCannon7.forward, SideCannon7.rotation);
+			Instantiate(CannonBall, SideCannon8.position + SideCannon8.forward, SideCannon8.rotation);
+			Instantiate(CannonBall, SideCannon9.position + SideCannon9.forward, SideCannon9.rotation);
+			Instantiate(CannonBall, SideCannon10.position + SideCannon10.forward, SideCannon10.rotation);
 			reloading = true;
 			yield return new WaitForSeconds(1f);
 			reloading = false;
 		}
-		Debug.DrawRay(base.transform.position, -base.transform.right * 11f, Color.green);
-		if (Physics.Raycast(base.transform.position, -base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		Debug.DrawRay(transform.position, -transform.right * 11f, Color.green);
+		if (Physics.Raycast(transform.position, -transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
 		{
-			base.audio.Play();
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon1.position + SideCannon1.forward, SideCannon1.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon2.position + SideCannon2.forward, SideCannon2.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon3.position + SideCannon3.forward, SideCannon3.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon4.position + SideCannon4.forward, SideCannon4.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon5.position + SideCannon5.forward, SideCannon5.rotation);
+			audio.Play();
+			Instantiate(CannonBall, SideCannon1.position + SideCannon1.forward, SideCannon1.rotation);
+			Instantiate(CannonBall, SideCannon2.position + SideCannon2.forward, SideCannon2.rotation);
+			Instantiate(CannonBall, SideCannon3.position + SideCannon3.forward, SideCannon3.rotation);
+			Instantiate(CannonBall, SideCannon4.position + SideCannon4.forward, SideCannon4.rotation);
+			Instantiate(CannonBall, SideCannon5.position + SideCannon5.forward, SideCannon5.rotation);
 			reloading = true;
 			yield return new WaitForSeconds(1f);
 			reloading = false;

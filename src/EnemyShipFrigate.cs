@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 [Serializable]
@@ -65,7 +66,7 @@ public class EnemyShipFrigate : MonoBehaviour
 		{
 			if (player != null)
 			{
-				distance = Vector3.Distance(base.transform.position, player.transform.position);
+				distance = Vector3.Distance(transform.position, player.transform.position);
 			}
 			// The health check comes first, so a ship sent with Goto still sinks when Health drops
 			// to zero.
@@ -91,7 +92,7 @@ public class EnemyShipFrigate : MonoBehaviour
 		}
 	}
 
-	public virtual System.Collections.IEnumerator Die()
+	public virtual IEnumerator Die()
 	{
 		Vector3 position = default(Vector3);
 		Quaternion rotation = default(Quaternion);
@@ -110,8 +111,8 @@ public class EnemyShipFrigate : MonoBehaviour
 		yield return new WaitForSeconds(1.4f);
 		Wake.emit = false;
 		yield return new WaitForSeconds(2.6f);
-		UnityEngine.Object.Instantiate(Drop, base.transform.position, base.transform.rotation);
-		UnityEngine.Object.Destroy(base.gameObject);
+		Instantiate(Drop, transform.position, transform.rotation);
+		Destroy(gameObject);
 	}
 
 	public virtual void FollowWaypoints()
@@ -120,94 +121,94 @@ public class EnemyShipFrigate : MonoBehaviour
 		// Sequential ifs let a reached waypoint hand over to the next within the same step.
 		if (currentWaypoint == 1)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint1.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint1.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint1.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint1.position) < 5f)
 			{
 				currentWaypoint = 2;
 			}
 		}
 		if (currentWaypoint == 2)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint2.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint2.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint2.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint2.position) < 5f)
 			{
 				currentWaypoint = 3;
 			}
 		}
 		if (currentWaypoint == 3)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint3.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint3.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint3.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint3.position) < 5f)
 			{
 				currentWaypoint = 4;
 			}
 		}
 		if (currentWaypoint == 4)
 		{
-			toRotation = Quaternion.LookRotation(Waypoint4.position - base.transform.position);
-			if (Vector3.Distance(base.transform.position, Waypoint4.position) < 5f)
+			toRotation = Quaternion.LookRotation(Waypoint4.position - transform.position);
+			if (Vector3.Distance(transform.position, Waypoint4.position) < 5f)
 			{
 				currentWaypoint = 1;
 			}
 		}
-		base.transform.rotation = Quaternion.Slerp(base.transform.rotation, toRotation, Time.deltaTime);
-		base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+		transform.rotation = Quaternion.Slerp(transform.rotation, toRotation, Time.deltaTime);
+		rigidbody.AddRelativeForce(Vector3.forward * 3f);
 	}
 
-	public virtual System.Collections.IEnumerator AttackPlayer()
+	public virtual IEnumerator AttackPlayer()
 	{
 		Quaternion targetRotation = default(Quaternion);
 		Vector3 rotation = default(Vector3);
-		float playerDist = Vector3.Distance(base.transform.position, player.transform.position);
+		float playerDist = Vector3.Distance(transform.position, player.transform.position);
 		if (playerDist > 10f)
 		{
-			targetRotation = Quaternion.LookRotation(player.transform.position - base.transform.position);
-			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, targetRotation, Time.deltaTime);
-			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+			targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
+			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime);
+			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		if (playerDist < 10f)
 		{
-			rotation = base.transform.eulerAngles;
+			rotation = transform.eulerAngles;
 			float strafeRotation = rotation.y;
 			// The heading in degrees; a nudge of 20 places this circling between the cruiser and
 			// destroyer.
 			strafeRotation += 20f;
-			float y = Mathf.SmoothStep(base.transform.eulerAngles.y, strafeRotation, Time.deltaTime);
-			rotation = base.transform.eulerAngles;
+			float y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			rotation = transform.eulerAngles;
 			rotation.y = y;
-			base.transform.eulerAngles = rotation;
-			base.rigidbody.AddRelativeForce(Vector3.forward * 3f);
+			transform.eulerAngles = rotation;
+			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		RaycastHit hit = default(RaycastHit);
-		Debug.DrawRay(base.transform.position, base.transform.forward * 11f, Color.green);
-		if (Physics.Raycast(base.transform.position, base.transform.forward, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		Debug.DrawRay(transform.position, transform.forward * 11f, Color.green);
+		if (Physics.Raycast(transform.position, transform.forward, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
 		{
-			base.audio.Play();
-			UnityEngine.Object.Instantiate(CannonBall, FrontCannonA.position + FrontCannonA.forward, FrontCannonA.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, FrontCannonB.position + FrontCannonB.forward, FrontCannonB.rotation);
+			audio.Play();
+			Instantiate(CannonBall, FrontCannonA.position + FrontCannonA.forward, FrontCannonA.rotation);
+			Instantiate(CannonBall, FrontCannonB.position + FrontCannonB.forward, FrontCannonB.rotation);
 			reloading = true;
 			yield return new WaitForSeconds(1f);
 			reloading = false;
 		}
-		Debug.DrawRay(base.transform.position, base.transform.right * 11f, Color.green);
+		Debug.DrawRay(transform.position, transform.right * 11f, Color.green);
 		// Starboard fires side cannons 4 to 6; port fires 1 to 3.
-		if (Physics.Raycast(base.transform.position, base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		if (Physics.Raycast(transform.position, transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
 		{
-			base.audio.Play();
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon5.position + SideCannon5.forward, SideCannon5.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon4.position + SideCannon4.forward, SideCannon4.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon6.position + SideCannon6.forward, SideCannon6.rotation);
+			audio.Play();
+			Instantiate(CannonBall, SideCannon5.position + SideCannon5.forward, SideCannon5.rotation);
+			Instantiate(CannonBall, SideCannon4.position + SideCannon4.forward, SideCannon4.rotation);
+			Instantiate(CannonBall, SideCannon6.position + SideCannon6.forward, SideCannon6.rotation);
 			reloading = true;
 			yield return new WaitForSeconds(1f);
 			reloading = false;
 		}
-		Debug.DrawRay(base.transform.position, -base.transform.right * 11f, Color.green);
-		if (Physics.Raycast(base.transform.position, -base.transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
+		Debug.DrawRay(transform.position, -transform.right * 11f, Color.green);
+		if (Physics.Raycast(transform.position, -transform.right, out hit, 14f) && hit.collider.gameObject.tag == "Player" && !reloading)
 		{
-			base.audio.Play();
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon1.position + SideCannon1.forward, SideCannon1.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon2.position + SideCannon2.forward, SideCannon2.rotation);
-			UnityEngine.Object.Instantiate(CannonBall, SideCannon3.position + SideCannon3.forward, SideCannon3.rotation);
+			audio.Play();
+			Instantiate(CannonBall, SideCannon1.position + SideCannon1.forward, SideCannon1.rotation);
+			Instantiate(CannonBall, SideCannon2.position + SideCannon2.forward, SideCannon2.rotation);
+			Instantiate(CannonBall, SideCannon3.position + SideCannon3.forward, SideCannon3.rotation);
 			reloading = true;
 			yield return new WaitForSeconds(1f);
 			reloading = false;
@@ -218,16 +219,16 @@ public class EnemyShipFrigate : MonoBehaviour
 	/// Steers toward GoLocation with thrust 5 until within 3 units, then clears Going; GoLocation
 	/// must be set before this is started.
 	/// </summary>
-	public virtual System.Collections.IEnumerator Goto()
+	public virtual IEnumerator Goto()
 	{
 		Going = true;
-		while (Vector3.Distance(base.transform.position, GoLocation.position) > 3f)
+		while (Vector3.Distance(transform.position, GoLocation.position) > 3f)
 		{
 			// Started again only once the clip has ended, so it is not cut off while travelling.
-			if (!base.audio.isPlaying) base.audio.Play();
-			Quaternion targetRotation = Quaternion.LookRotation(GoLocation.position - base.transform.position);
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, targetRotation, Time.deltaTime);
-			base.rigidbody.AddRelativeForce(Vector3.forward * 5f);
+			if (!audio.isPlaying) audio.Play();
+			Quaternion targetRotation = Quaternion.LookRotation(GoLocation.position - transform.position);
+			transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime);
+			rigidbody.AddRelativeForce(Vector3.forward * 5f);
 			// Yielding a Type rather than a WaitForFixedUpdate instance makes the coroutine wait
 			// one frame, not one physics step.
 			yield return typeof(WaitForFixedUpdate);

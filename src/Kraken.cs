@@ -1,20 +1,21 @@
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 [System.Serializable]
-public class Kraken : UnityEngine.MonoBehaviour
+public class Kraken : MonoBehaviour
 {
-    public UnityEngine.Transform Player;
-    public UnityEngine.SphereCollider Col;
-    public UnityEngine.ParticleEmitter SurfaceSplash1;
-    public UnityEngine.ParticleEmitter SurfaceSplash2;
-    public UnityEngine.ParticleEmitter SurfaceSplash3;
-    public UnityEngine.Animation KrakenCam;
-    public UnityEngine.Animation CameraShake;
+    public Transform Player;
+    public SphereCollider Col;
+    public ParticleEmitter SurfaceSplash1;
+    public ParticleEmitter SurfaceSplash2;
+    public ParticleEmitter SurfaceSplash3;
+    public Animation KrakenCam;
+    public Animation CameraShake;
     public bool Alive = true;
     public bool Diving = false;
     public virtual void Start()
     {
-        CameraShake = ((UnityEngine.Animation)(UnityEngine.GameObject.Find("Camera").GetComponent(typeof(UnityEngine.Animation))));
+        CameraShake = (Animation)GameObject.Find("Camera").GetComponent(typeof(Animation));
     }
     public virtual void Update()
     {
@@ -22,14 +23,14 @@ public class Kraken : UnityEngine.MonoBehaviour
         {
             // Looked up lazily each frame until found; while no object is tagged Player, the body
             // waits.
-            UnityEngine.GameObject found = UnityEngine.GameObject.FindWithTag("Player");
+            GameObject found = GameObject.FindWithTag("Player");
             if (found == null) return;
             Player = found.transform;
         }
         if (Alive)
         {
             // Facing stops once Alive is false, so the body holds its last heading while dying.
-            gameObject.transform.rotation = UnityEngine.Quaternion.LookRotation(Player.position - gameObject.transform.position);
+            gameObject.transform.rotation = Quaternion.LookRotation(Player.position - gameObject.transform.position);
         }
     }
     public virtual IEnumerator Encounter()
@@ -37,15 +38,15 @@ public class Kraken : UnityEngine.MonoBehaviour
         SurfaceSplash1.emit = true;
         SurfaceSplash2.emit = true;
         SurfaceSplash3.emit = true;
-        yield return new UnityEngine.WaitForSeconds(2);
+        yield return new WaitForSeconds(2);
         animation.Play("Surface");
         KrakenCam.Play();
-        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        yield return new WaitForSeconds(animation["Surface"].length);
         animation.Play("Roar");
         CameraShake.Play();
         // Waits three full lengths of the Roar clip, e.g. a 2 s clip keeps the camera shaking for
         // 6 s before the dive starts.
-        yield return new UnityEngine.WaitForSeconds(animation["Roar"].length * 3);
+        yield return new WaitForSeconds(animation["Roar"].length * 3);
         CameraShake.Stop();
         animation.Play("Dive");
         SurfaceSplash1.emit = false;
@@ -57,14 +58,14 @@ public class Kraken : UnityEngine.MonoBehaviour
         SurfaceSplash1.emit = true;
         SurfaceSplash2.emit = true;
         SurfaceSplash3.emit = true;
-        yield return new UnityEngine.WaitForSeconds(4);
+        yield return new WaitForSeconds(4);
         {
-            UnityEngine.Vector3 center = Col.center;
+            Vector3 center = Col.center;
             center.y = 0;
             Col.center = center;
         }
         animation.Play("Surface");
-        yield return new UnityEngine.WaitForSeconds(animation["Surface"].length);
+        yield return new WaitForSeconds(animation["Surface"].length);
         // Skips the roar if Dive began while this coroutine was waiting, so surfacing does not
         // override the dive animation.
         if (!(Diving))
@@ -80,13 +81,13 @@ public class Kraken : UnityEngine.MonoBehaviour
         SurfaceSplash2.emit = false;
         SurfaceSplash3.emit = false;
         {
-            UnityEngine.Vector3 center = Col.center;
+            Vector3 center = Col.center;
             // Lowers the collider center to -5 while submerged; Roar puts it back at 0 after its 4
             // s splash lead-in.
             center.y = -5;
             Col.center = center;
         }
-        yield return new UnityEngine.WaitForSeconds(animation["Dive"].length);
+        yield return new WaitForSeconds(animation["Dive"].length);
         // A Kraken that died meanwhile stays Diving, so a pending Roar does not play.
         if (Alive) Diving = false;
     }

@@ -16,7 +16,7 @@ public class MapCam : MonoBehaviour
 		float p;
 		Vector3 position;
 		if (this.World.MapMode) {
-			UnityEngine.Touch[] Touches;
+			Touch[] Touches;
 			int i;
 			int count;
 			float m;

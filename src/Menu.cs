@@ -21,7 +21,7 @@ public class Menu : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		UnityEngine.Touch Touch;
+		Touch Touch;
 		if (Input.touchCount > 0) {
 			// Only the first touch is read, so a second finger cannot press buttons.
 			Touch = Input.touches[0];

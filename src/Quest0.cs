@@ -23,7 +23,7 @@ public class Quest0 : MonoBehaviour
 	public QuestTrigger QuestTrigger;
 	public GameObject Quest1;
 
-	public virtual System.Collections.IEnumerator Start()
+	public virtual IEnumerator Start()
 	{
 		Joystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
 		Cam = (ShipCamera)GameObject.Find("CameraPivot").GetComponent(typeof(ShipCamera));
@@ -103,8 +103,8 @@ public class Quest0 : MonoBehaviour
 			// this coroutine.
 			PlayerPrefs.SetString("Quest0", "Comp");
 			PlayerPrefs.SetString("Quest1", "Active");
-			UnityEngine.Object.Instantiate(Quest1, Vector3.zero, Quaternion.identity);
-			UnityEngine.Object.Destroy(gameObject);
+			Instantiate(Quest1, Vector3.zero, Quaternion.identity);
+			Destroy(gameObject);
 		}
 	}
 

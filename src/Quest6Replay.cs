@@ -134,7 +134,7 @@ public class Quest6Replay : MonoBehaviour
         {
             PlayerPrefs.SetString("Quest6", "Comp3");
         }
-        UnityEngine.Object.Destroy(this.gameObject);
+        Destroy(this.gameObject);
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ public class Quest6Replay : MonoBehaviour
         if (PlayerStats.Health < 1)
         {
             Map.ChallengeActive = false;
-            UnityEngine.Object.Destroy(this.gameObject);
+            Destroy(this.gameObject);
         }
     }
 

@@ -80,8 +80,8 @@ public class QuestDefault : MonoBehaviour
         // Progress is saved before the next quest is spawned; the new object's own wait relies on
         // this value.
         PlayerPrefs.SetString("CurrentQuest", "Quest5");
-        UnityEngine.Object.Instantiate(NextQuest, Vector3.zero, Quaternion.identity);
-        UnityEngine.Object.Destroy(this.gameObject);
+        Instantiate(NextQuest, Vector3.zero, Quaternion.identity);
+        Destroy(this.gameObject);
     }
 
     public virtual void Main()

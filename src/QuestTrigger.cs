@@ -11,7 +11,7 @@ public class QuestTrigger : MonoBehaviour
 
 	public bool active;
 
-	public virtual System.Collections.IEnumerator Start()
+	public virtual IEnumerator Start()
 	{
 		animation.Play("QuestTriggerOpen");
 		yield return new WaitForSeconds(animation["QuestTriggerOpen"].length);
@@ -25,7 +25,7 @@ public class QuestTrigger : MonoBehaviour
 	/// When the player enters, enter is set, then cleared after one yield, so listeners have to
 	/// poll each frame.
 	/// </summary>
-	public virtual System.Collections.IEnumerator OnTriggerEnter(Collider theCollision)
+	public virtual IEnumerator OnTriggerEnter(Collider theCollision)
 	{
 		if (theCollision.gameObject.tag == "Player")
 		{

@@ -33,7 +33,7 @@ public class Shop : MonoBehaviour
 			StartCoroutine(CloseShop());
 		}
 		if (Mode == "Open") {
-			UnityEngine.Touch[] Touches;
+			Touch[] Touches;
 			int i;
 			int count;
 			float x;
@@ -60,22 +60,22 @@ public class Shop : MonoBehaviour
 				}
 			} else if ((Ships.position.x > 0.35f)) {
 				position = Ships.position;
-				position.x = Mathf.SmoothStep(Ships.position.x, 0.5f, (UnityEngine.Time.deltaTime * 20));
+				position.x = Mathf.SmoothStep(Ships.position.x, 0.5f, (Time.deltaTime * 20));
 				Ships.position = position;
 				CurrentShip = 1;
 			} else if ((Ships.position.x < 0.35f) && (Ships.position.x > 0.03f)) {
 				position = Ships.position;
-				position.x = Mathf.SmoothStep(Ships.position.x, 0.187f, (UnityEngine.Time.deltaTime * 20));
+				position.x = Mathf.SmoothStep(Ships.position.x, 0.187f, (Time.deltaTime * 20));
 				Ships.position = position;
 				CurrentShip = 2;
 			} else if ((Ships.position.x < 0.03f) && (Ships.position.x > - 0.28f)) {
 				position = Ships.position;
-				position.x = Mathf.SmoothStep(Ships.position.x, - 0.13f, (UnityEngine.Time.deltaTime * 20));
+				position.x = Mathf.SmoothStep(Ships.position.x, - 0.13f, (Time.deltaTime * 20));
 				Ships.position = position;
 				CurrentShip = 3;
 			} else if ((Ships.position.x < - 0.28f)) {
 				position = Ships.position;
-				position.x = Mathf.SmoothStep(Ships.position.x, - 0.454f, (UnityEngine.Time.deltaTime * 20));
+				position.x = Mathf.SmoothStep(Ships.position.x, - 0.454f, (Time.deltaTime * 20));
 				Ships.position = position;
 				CurrentShip = 4;
 			}
@@ -92,7 +92,7 @@ public class Shop : MonoBehaviour
 		// Fade to half-dark first so the culling-mask swap happens hidden behind the fader.
 		while ((this.Fader.color.a < 0.5f)) {
 			color = this.Fader.color;
-			color.a = Mathf.Lerp(this.Fader.color.a, 0.6f, (UnityEngine.Time.deltaTime * 10));
+			color.a = Mathf.Lerp(this.Fader.color.a, 0.6f, (Time.deltaTime * 10));
 			this.Fader.color = color;
 			yield return new WaitForFixedUpdate(); 
 		}
@@ -102,7 +102,7 @@ public class Shop : MonoBehaviour
 		// Lerping toward -0.1 rather than 0 lets alpha actually cross zero and end the loop.
 		while ((this.Fader.color.a >0)) {
 			color = this.Fader.color;
-			color.a = Mathf.Lerp(this.Fader.color.a, - 0.1f, (UnityEngine.Time.deltaTime * 10));
+			color.a = Mathf.Lerp(this.Fader.color.a, - 0.1f, (Time.deltaTime * 10));
 			this.Fader.color = color;
 			yield return new WaitForFixedUpdate(); 
 		}
@@ -121,7 +121,7 @@ public class Shop : MonoBehaviour
 		
 		while ((this.Fader.color.a < 0.5f)) {
 			color = this.Fader.color;
-			color.a = Mathf.Lerp(this.Fader.color.a, 0.6f, (UnityEngine.Time.deltaTime * 10));
+			color.a = Mathf.Lerp(this.Fader.color.a, 0.6f, (Time.deltaTime * 10));
 			this.Fader.color = color;
 			yield return new WaitForFixedUpdate(); 
 		}
@@ -140,7 +140,7 @@ public class Shop : MonoBehaviour
 		}
 		while ((this.Fader.color.a >0)) {
 			color = this.Fader.color;
-			color.a = Mathf.Lerp(this.Fader.color.a, - 0.1f, (UnityEngine.Time.deltaTime * 10));
+			color.a = Mathf.Lerp(this.Fader.color.a, - 0.1f, (Time.deltaTime * 10));
 			this.Fader.color = color;
 			yield return new WaitForFixedUpdate(); 
 		}
