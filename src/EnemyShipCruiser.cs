@@ -235,8 +235,4 @@ public class EnemyShipCruiser : MonoBehaviour
 			reloading = false;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -218,8 +218,4 @@ public class EnemyShipDestroyer : MonoBehaviour
 			reloading = false;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -235,8 +235,4 @@ public class EnemyShipFrigate : MonoBehaviour
 		}
 		Going = false;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -195,8 +195,4 @@ public class KrakenBoss : MonoBehaviour
 		Music.StartCoroutine(Music.PlayBackground());
 	}
 	
-	public virtual void  Main()
-	{
-	}
-	
 }

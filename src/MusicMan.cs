@@ -284,8 +284,4 @@ public class MusicMan : MonoBehaviour
 		Drums.Play();
 	}
 	
-	public virtual void  Main()
-	{
-	}
-	
 }

@@ -107,8 +107,4 @@ public class Quest0 : MonoBehaviour
 			Destroy(gameObject);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -218,6 +218,4 @@ using UnityEngine;
 		   	Destroy(gameObject);
 		}
 	}
-	
-	public virtual void Main() {}
  }

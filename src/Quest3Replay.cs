@@ -182,6 +182,4 @@ using UnityEngine;
 			Destroy(gameObject);
 		}
 	}
-	
-	public virtual void Main() {}
  }

@@ -104,7 +104,4 @@ public class Quest4 : MonoBehaviour {
 		}
 	}
 	
-	public virtual void Main () {
-	}
-	
 }

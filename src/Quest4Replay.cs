@@ -96,7 +96,4 @@ public class Quest4Replay : MonoBehaviour {
 		}
 	}
 	
-	public virtual void Main () {
-	}
-	
 }

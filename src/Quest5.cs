@@ -83,7 +83,4 @@ public class Quest5 : MonoBehaviour {
 		Destroy(gameObject);
 	}
 	
-	public virtual void Main () {
-	}
-	
 }

@@ -118,7 +118,4 @@ public class Quest5Replay : MonoBehaviour {
 
 
 	    }
-
-	    public virtual void Main() {
-	    }
 }

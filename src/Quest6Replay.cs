@@ -149,8 +149,4 @@ public class Quest6Replay : MonoBehaviour
             Destroy(this.gameObject);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

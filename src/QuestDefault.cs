@@ -83,8 +83,4 @@ public class QuestDefault : MonoBehaviour
         Instantiate(NextQuest, Vector3.zero, Quaternion.identity);
         Destroy(this.gameObject);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -37,8 +37,4 @@ public class QuestTBC : MonoBehaviour
         // The coroutine ends after pointing the map at the next spot; the object is not destroyed.
         Map.Objective = new Vector3(108f, 11f, -77f);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -35,8 +35,4 @@ public class QuestTrigger : MonoBehaviour
 			animation.Play("QuestTriggerClose");
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

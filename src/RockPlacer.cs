@@ -14,8 +14,4 @@ public class RockPlacer : MonoBehaviour
 	public virtual void Update()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -24,6 +24,4 @@ using UnityEngine;
 		guiTexture.enabled = true;
 		Icon.enabled = true;
 	}
-	
-	public virtual void Main() {}
 }
