@@ -52,7 +52,7 @@ public class AztecFrigate : MonoBehaviour
 			{
 				FollowWaypoints();
 			}
-			else if (!(distance >= 30))
+			else if (distance < 30)
 			{
 				// A new coroutine starts every physics step; the reloading flag is what stops each
 				// one from firing again within a second.
@@ -103,7 +103,7 @@ public class AztecFrigate : MonoBehaviour
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint1.position - gameObject.transform.position);
 			// Waypoints count as reached within 5 units.
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint1.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint1.position) < 5)
 			{
 				currentWaypoint = 2;
 			}
@@ -111,7 +111,7 @@ public class AztecFrigate : MonoBehaviour
 		if (currentWaypoint == 2)
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint2.position - gameObject.transform.position);
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint2.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint2.position) < 5)
 			{
 				currentWaypoint = 3;
 			}
@@ -119,7 +119,7 @@ public class AztecFrigate : MonoBehaviour
 		if (currentWaypoint == 3)
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint3.position - gameObject.transform.position);
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint3.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint3.position) < 5)
 			{
 				currentWaypoint = 4;
 			}
@@ -127,7 +127,7 @@ public class AztecFrigate : MonoBehaviour
 		if (currentWaypoint == 4)
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint4.position - gameObject.transform.position);
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint4.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint4.position) < 5)
 			{
 				currentWaypoint = 1;
 			}
@@ -143,13 +143,13 @@ public class AztecFrigate : MonoBehaviour
 		float playerDist = Vector3.Distance(gameObject.transform.position, player.transform.position);
 		// Beyond 10 units the ship steers at the player; closer than 10 it swerves away instead,
 		// so exactly 10 units does neither.
-		if (!(playerDist <= 10))
+		if (playerDist > 10)
 		{
 			Quaternion targetRotation = Quaternion.LookRotation(player.transform.position - gameObject.transform.position);
 			gameObject.transform.rotation = Quaternion.Lerp(gameObject.transform.rotation, targetRotation, Time.deltaTime);
 			gameObject.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 2);
 		}
-		if (!(playerDist >= 10))
+		if (playerDist < 10)
 		{
 			Vector3 rotation = gameObject.transform.eulerAngles;
 			float y = rotation.y;

@@ -45,7 +45,7 @@ public class AztecScout : MonoBehaviour
 			{
 				FollowWaypoints();
 			}
-			else if (!(distance >= 30))
+			else if (distance < 30)
 			{
 				// Starts a fresh attack coroutine every physics step; only the reloading flag
 				// limits fire rate.
@@ -92,7 +92,7 @@ public class AztecScout : MonoBehaviour
 		if (currentWaypoint == 1)
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint1.position - gameObject.transform.position);
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint1.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint1.position) < 5)
 			{
 				currentWaypoint = 2;
 			}
@@ -100,7 +100,7 @@ public class AztecScout : MonoBehaviour
 		if (currentWaypoint == 2)
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint2.position - gameObject.transform.position);
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint2.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint2.position) < 5)
 			{
 				currentWaypoint = 3;
 			}
@@ -108,7 +108,7 @@ public class AztecScout : MonoBehaviour
 		if (currentWaypoint == 3)
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint3.position - gameObject.transform.position);
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint3.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint3.position) < 5)
 			{
 				currentWaypoint = 4;
 			}
@@ -116,7 +116,7 @@ public class AztecScout : MonoBehaviour
 		if (currentWaypoint == 4)
 		{
 			targetRotation = Quaternion.LookRotation(Waypoint4.position - gameObject.transform.position);
-			if (!(Vector3.Distance(gameObject.transform.position, Waypoint4.position) >= 5))
+			if (Vector3.Distance(gameObject.transform.position, Waypoint4.position) < 5)
 			{
 				currentWaypoint = 1;
 			}
@@ -128,7 +128,7 @@ public class AztecScout : MonoBehaviour
 	public virtual IEnumerator AttackPlayer()
 	{
 		float playerDist = Vector3.Distance(gameObject.transform.position, player.transform.position);
-		if (!(playerDist <= 10))
+		if (playerDist > 10)
 		{
 			Quaternion targetRotation = Quaternion.LookRotation(player.transform.position - gameObject.transform.position);
 			gameObject.transform.rotation = Quaternion.Lerp(gameObject.transform.rotation, targetRotation, Time.deltaTime);
@@ -136,7 +136,7 @@ public class AztecScout : MonoBehaviour
 		}
 		// Inside 10 units the ship swerves instead of closing in, to keep the player along its
 		// side.
-		if (!(playerDist >= 10))
+		if (playerDist < 10)
 		{
 			Vector3 rotation = gameObject.transform.eulerAngles;
 			float y = rotation.y;

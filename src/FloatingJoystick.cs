@@ -33,7 +33,7 @@ public class FloatingJoystick : MonoBehaviour
                     wheelInset.y = touch.position.y - 111f;
                     Wheel.pixelInset = wheelInset;
                 }
-                if (!(touch.position.x / Screen.width >= 0.5f))
+                if (touch.position.x / Screen.width < 0.5f)
                 {
                     Rect joyInset = Joy.pixelInset;
                     // The knob centre stays within 80 pixels of the wheel centre (111 ± 80 gives

@@ -68,7 +68,7 @@ public class Kraken : MonoBehaviour
         yield return new WaitForSeconds(animation["Surface"].length);
         // Skips the roar if Dive began while this coroutine was waiting, so surfacing does not
         // override the dive animation.
-        if (!(Diving))
+        if (!Diving)
         {
             animation.Play("Roar");
         }

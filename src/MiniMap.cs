@@ -40,7 +40,7 @@ public class MiniMap : MonoBehaviour
 		Mat.color = color;
 		// Distance is measured at height 11 so the marker's own plane is compared with the
 		// objective; beyond MapRadius the marker becomes an edge arrow.
-		if (!(Vector3.Distance(new Vector3(MapCam.position.x, 11, MapCam.position.z), Objective) <= MapRadius))
+		if (Vector3.Distance(new Vector3(MapCam.position.x, 11, MapCam.position.z), Objective) > MapRadius)
 		{
 			Marker.transform.position = new Vector3(MapCam.position.x, 11, MapCam.position.z);
 			Marker.transform.LookAt(Objective);
@@ -61,7 +61,7 @@ public class MiniMap : MonoBehaviour
 			Marker.transform.localEulerAngles = localEulerAngles2;
 			Marker.GetComponent<Renderer>().sharedMaterial.mainTexture = MarkerTex;
 		}
-		if (!(Vector3.Distance(new Vector3(MapCam.position.x, 11, MapCam.position.z), Challenge) <= MapRadius))
+		if (Vector3.Distance(new Vector3(MapCam.position.x, 11, MapCam.position.z), Challenge) > MapRadius)
 		{
 			ChallengeMarker.transform.position = new Vector3(MapCam.position.x, 11, MapCam.position.z);
 			ChallengeMarker.transform.LookAt(Challenge);

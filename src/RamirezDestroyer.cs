@@ -60,7 +60,7 @@ public class RamirezDestroyer : MonoBehaviour
         {
             // A new AttackPlayer coroutine starts every physics step while in range; reloading is
             // what limits how often cannons fire.
-            if (!(playerDist >= 30) && player != null)
+            if (playerDist < 30 && player != null)
             {
                 StartCoroutine(AttackPlayer());
             }
@@ -97,7 +97,7 @@ public class RamirezDestroyer : MonoBehaviour
         {
             targetRotation = Quaternion.LookRotation(Waypoint1.position - transform.position);
             float waypointDist = Vector3.Distance(transform.position, Waypoint1.position);
-            if (!(waypointDist >= 5))
+            if (waypointDist < 5)
             {
                 currentWaypoint = 2;
             }
@@ -107,7 +107,7 @@ public class RamirezDestroyer : MonoBehaviour
             targetRotation = Quaternion.LookRotation(Waypoint2.position - transform.position);
             float waypointDist2 = Vector3.Distance(transform.position, Waypoint2.position);
             // Waypoint 2 needs to be within 2 units, the others within 5.
-            if (!(waypointDist2 >= 2))
+            if (waypointDist2 < 2)
             {
                 currentWaypoint = 3;
             }
@@ -116,7 +116,7 @@ public class RamirezDestroyer : MonoBehaviour
         {
             targetRotation = Quaternion.LookRotation(Waypoint3.position - transform.position);
             float waypointDist3 = Vector3.Distance(transform.position, Waypoint3.position);
-            if (!(waypointDist3 >= 5))
+            if (waypointDist3 < 5)
             {
                 currentWaypoint = 4;
             }
@@ -125,7 +125,7 @@ public class RamirezDestroyer : MonoBehaviour
         {
             targetRotation = Quaternion.LookRotation(Waypoint4.position - transform.position);
             float waypointDist4 = Vector3.Distance(transform.position, Waypoint4.position);
-            if (!(waypointDist4 >= 5))
+            if (waypointDist4 < 5)
             {
                 // The last waypoint removes the ship, with no drop.
                 Destroy(gameObject);
@@ -137,15 +137,15 @@ public class RamirezDestroyer : MonoBehaviour
     public IEnumerator AttackPlayer ()
     {
         float playerDist = Vector3.Distance(transform.position, player.transform.position);
-        // Farther than 10 units it turns toward the player and moves forward; at exactly 10 both
-        // branches run.
-        if (!(playerDist <= 10))
+        // Farther than 10 units it turns toward the player and moves forward; at exactly 10 neither
+        // branch runs.
+        if (playerDist > 10)
         {
             Quaternion targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
             transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime);
             rigidbody.AddRelativeForce(Vector3.forward * 4);
         }
-        if (!(playerDist >= 10))
+        if (playerDist < 10)
         {
             // This adds 30 degrees to the heading, and SmoothStep with deltaTime moves only a small
             // fraction toward it.

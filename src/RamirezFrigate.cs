@@ -57,7 +57,7 @@ public class RamirezFrigate : MonoBehaviour
         else
         {
             // Starts a new attack coroutine every physics step while within 60 units.
-            if (!(playerDist >= 60) && player != null)
+            if (playerDist < 60 && player != null)
             {
                 StartCoroutine(AttackPlayer());
             }
@@ -73,7 +73,7 @@ public class RamirezFrigate : MonoBehaviour
         {
             targetRotation = Quaternion.LookRotation(Waypoint1.position - transform.position);
             float waypointDist = Vector3.Distance(transform.position, Waypoint1.position);
-            if (!(waypointDist >= 5))
+            if (waypointDist < 5)
             {
                 currentWaypoint = 2;
             }
@@ -82,7 +82,7 @@ public class RamirezFrigate : MonoBehaviour
         {
             targetRotation = Quaternion.LookRotation(Waypoint2.position - transform.position);
             float waypointDist2 = Vector3.Distance(transform.position, Waypoint2.position);
-            if (!(waypointDist2 >= 5))
+            if (waypointDist2 < 5)
             {
                 currentWaypoint = 3;
             }
@@ -91,7 +91,7 @@ public class RamirezFrigate : MonoBehaviour
         {
             targetRotation = Quaternion.LookRotation(Waypoint3.position - transform.position);
             float waypointDist3 = Vector3.Distance(transform.position, Waypoint3.position);
-            if (!(waypointDist3 >= 5))
+            if (waypointDist3 < 5)
             {
                 currentWaypoint = 4;
             }
@@ -100,7 +100,7 @@ public class RamirezFrigate : MonoBehaviour
         {
             targetRotation = Quaternion.LookRotation(Waypoint4.position - transform.position);
             float waypointDist4 = Vector3.Distance(transform.position, Waypoint4.position);
-            if (!(waypointDist4 >= 5))
+            if (waypointDist4 < 5)
             {
                 // The last waypoint removes the ship.
                 Destroy(gameObject);
@@ -113,15 +113,15 @@ public class RamirezFrigate : MonoBehaviour
     public IEnumerator AttackPlayer ()
     {
         float playerDist = Vector3.Distance(transform.position, player.transform.position);
-        // Beyond 10 units it turns toward the player with a thrust of 3; at exactly 10 both
-        // branches run.
-        if (!(playerDist <= 10))
+        // Beyond 10 units it turns toward the player with a thrust of 3; at exactly 10 neither
+        // branch runs.
+        if (playerDist > 10)
         {
             Quaternion targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
             transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime);
             rigidbody.AddRelativeForce(Vector3.forward * 3);
         }
-        if (!(playerDist >= 10))
+        if (playerDist < 10)
         {
             // Turns the heading toward 20 degrees further round, a small part of it each step.
             float strafeRotation = transform.eulerAngles.y + 20;

@@ -56,7 +56,7 @@ public class Tenticle : MonoBehaviour
         // Damage is checked only after about 2.8 seconds, so a ship that moves 15 or more units
         // away in time takes no hit.
         float playerDist = Vector3.Distance(transform.position, Player.position);
-        if (!(playerDist >= 15))
+        if (playerDist < 15)
         {
             PlayerShip.Health -= 30;
             Instantiate(Explosion, Player.position, Quaternion.identity);
