@@ -71,20 +71,17 @@ public class AztecFrigate : MonoBehaviour
 	{
 		// Sinks 0.02 units per call; at the default 50 physics steps a second that is about 1 unit
 		// per second.
-		float sinkY = Ship.transform.position.y - 0.02f;
 		Vector3 shipPosition = Ship.transform.position;
-		shipPosition.y = sinkY;
+		shipPosition.y -= 0.02f;
 		Ship.transform.position = shipPosition;
 		// This adds to the raw quaternion component, not an angle in degrees, giving a small drift
 		// rather than a set tilt.
-		float tiltX = Ship.transform.rotation.x + 0.004f;
 		Quaternion rotation = Ship.transform.rotation;
-		rotation.x = tiltX;
+		rotation.x += 0.004f;
 		Ship.transform.rotation = rotation;
-		float tiltY = Ship.transform.rotation.y + 0.004f;
-		Quaternion rotation2 = Ship.transform.rotation;
-		rotation2.y = tiltY;
-		Ship.transform.rotation = rotation2;
+		rotation = Ship.transform.rotation;
+		rotation.y += 0.004f;
+		Ship.transform.rotation = rotation;
 		if (sinking) yield break;
 		sinking = true;
 		yield return new WaitForSeconds(1.4f);
@@ -151,14 +148,12 @@ public class AztecFrigate : MonoBehaviour
 		}
 		if (playerDist < 10)
 		{
-			Vector3 rotation = gameObject.transform.eulerAngles;
-			float y = rotation.y;
 			// This shifts the heading in degrees of yaw.
-			float strafeRotation = y + 20;
+			float strafeRotation = gameObject.transform.eulerAngles.y + 20;
 			float smoothedY = Mathf.SmoothStep(gameObject.transform.eulerAngles.y, strafeRotation, Time.deltaTime);
-			Vector3 rotation2 = gameObject.transform.eulerAngles;
-			rotation2.y = smoothedY;
-			gameObject.transform.eulerAngles = rotation2;
+			Vector3 rotation = gameObject.transform.eulerAngles;
+			rotation.y = smoothedY;
+			gameObject.transform.eulerAngles = rotation;
 			gameObject.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 2);
 		}
 		RaycastHit hit = default(RaycastHit);

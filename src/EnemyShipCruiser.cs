@@ -101,20 +101,17 @@ public class EnemyShipCruiser : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Die()
 	{
-		Vector3 position = default(Vector3);
-		Quaternion rotation = default(Quaternion);
-		Quaternion rotation2 = default(Quaternion);
-		position = this.Ship.transform.position;
+		Vector3 position = this.Ship.transform.position;
 		position.y -= 0.02f;
 		this.Ship.transform.position = position;
-		rotation = this.Ship.transform.rotation;
+		Quaternion rotation = this.Ship.transform.rotation;
 		// Raw quaternion components are edited without renormalising, so the tilt is not a fixed
 		// angle in degrees.
 		rotation.x += 0.004f;
 		this.Ship.transform.rotation = rotation;
-		rotation2 = this.Ship.transform.rotation;
-		rotation2.y += 0.004f;
-		this.Ship.transform.rotation = rotation2;
+		rotation = this.Ship.transform.rotation;
+		rotation.y += 0.004f;
+		this.Ship.transform.rotation = rotation;
 		if (sinking) yield break;
 		sinking = true;
 		yield return new WaitForSeconds(1.4f);
@@ -169,26 +166,22 @@ public class EnemyShipCruiser : MonoBehaviour
 
 	public virtual IEnumerator AttackPlayer()
 	{
-		Quaternion targetRotation = default(Quaternion);
-		Vector3 rotation = default(Vector3);
 		float playerDist = Vector3.Distance(transform.position, player.transform.position);
 		// At exactly 10 units neither steering branch runs and no thrust is applied.
 		if (playerDist > 10f)
 		{
-			targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
+			Quaternion targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
 			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime);
 			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		if (playerDist < 10f)
 		{
-			rotation = transform.eulerAngles;
 			// The heading in degrees; adding 10 and smoothing by deltaTime turns it a little
 			// further round each step, which makes the ship circle.
-			float strafeRotation = rotation.y;
-			strafeRotation += 10f;
-			float y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
-			rotation = transform.eulerAngles;
-			rotation.y = y;
+			float strafeRotation = transform.eulerAngles.y + 10f;
+			float smoothedY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			Vector3 rotation = transform.eulerAngles;
+			rotation.y = smoothedY;
 			transform.eulerAngles = rotation;
 			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}

@@ -94,18 +94,15 @@ public class EnemyShipFrigate : MonoBehaviour
 
 	public virtual IEnumerator Die()
 	{
-		Vector3 position = default(Vector3);
-		Quaternion rotation = default(Quaternion);
-		Quaternion rotation2 = default(Quaternion);
-		position = this.Ship.transform.position;
+		Vector3 position = this.Ship.transform.position;
 		position.y -= 0.02f;
 		this.Ship.transform.position = position;
-		rotation = this.Ship.transform.rotation;
+		Quaternion rotation = this.Ship.transform.rotation;
 		rotation.x += 0.004f;
 		this.Ship.transform.rotation = rotation;
-		rotation2 = this.Ship.transform.rotation;
-		rotation2.y += 0.004f;
-		this.Ship.transform.rotation = rotation2;
+		rotation = this.Ship.transform.rotation;
+		rotation.y += 0.004f;
+		this.Ship.transform.rotation = rotation;
 		if (sinking) yield break;
 		sinking = true;
 		yield return new WaitForSeconds(1.4f);
@@ -157,25 +154,21 @@ public class EnemyShipFrigate : MonoBehaviour
 
 	public virtual IEnumerator AttackPlayer()
 	{
-		Quaternion targetRotation = default(Quaternion);
-		Vector3 rotation = default(Vector3);
 		float playerDist = Vector3.Distance(transform.position, player.transform.position);
 		if (playerDist > 10f)
 		{
-			targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
+			Quaternion targetRotation = Quaternion.LookRotation(player.transform.position - transform.position);
 			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime);
 			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}
 		if (playerDist < 10f)
 		{
-			rotation = transform.eulerAngles;
-			float strafeRotation = rotation.y;
 			// The heading in degrees; a nudge of 20 places this circling between the cruiser and
 			// destroyer.
-			strafeRotation += 20f;
-			float y = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
-			rotation = transform.eulerAngles;
-			rotation.y = y;
+			float strafeRotation = transform.eulerAngles.y + 20f;
+			float smoothedY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			Vector3 rotation = transform.eulerAngles;
+			rotation.y = smoothedY;
 			transform.eulerAngles = rotation;
 			rigidbody.AddRelativeForce(Vector3.forward * 3f);
 		}

@@ -96,8 +96,7 @@ public class RamirezDestroyer : MonoBehaviour
         if (currentWaypoint == 1)
         {
             targetRotation = Quaternion.LookRotation(Waypoint1.position - transform.position);
-            float waypointDist = Vector3.Distance(transform.position, Waypoint1.position);
-            if (waypointDist < 5)
+            if (Vector3.Distance(transform.position, Waypoint1.position) < 5)
             {
                 currentWaypoint = 2;
             }
@@ -105,9 +104,8 @@ public class RamirezDestroyer : MonoBehaviour
         if (currentWaypoint == 2)
         {
             targetRotation = Quaternion.LookRotation(Waypoint2.position - transform.position);
-            float waypointDist2 = Vector3.Distance(transform.position, Waypoint2.position);
             // Waypoint 2 needs to be within 2 units, the others within 5.
-            if (waypointDist2 < 2)
+            if (Vector3.Distance(transform.position, Waypoint2.position) < 2)
             {
                 currentWaypoint = 3;
             }
@@ -115,8 +113,7 @@ public class RamirezDestroyer : MonoBehaviour
         if (currentWaypoint == 3)
         {
             targetRotation = Quaternion.LookRotation(Waypoint3.position - transform.position);
-            float waypointDist3 = Vector3.Distance(transform.position, Waypoint3.position);
-            if (waypointDist3 < 5)
+            if (Vector3.Distance(transform.position, Waypoint3.position) < 5)
             {
                 currentWaypoint = 4;
             }
@@ -124,8 +121,7 @@ public class RamirezDestroyer : MonoBehaviour
         if (currentWaypoint == 4)
         {
             targetRotation = Quaternion.LookRotation(Waypoint4.position - transform.position);
-            float waypointDist4 = Vector3.Distance(transform.position, Waypoint4.position);
-            if (waypointDist4 < 5)
+            if (Vector3.Distance(transform.position, Waypoint4.position) < 5)
             {
                 // The last waypoint removes the ship, with no drop.
                 Destroy(gameObject);

@@ -142,9 +142,9 @@ public class EnemyShipScout : MonoBehaviour {
 		{
 			// This turns the heading toward 20 degrees further round.
 			float strafeRotation = transform.eulerAngles.y + 20;
-			float temp = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
+			float smoothedY = Mathf.SmoothStep(transform.eulerAngles.y, strafeRotation, Time.deltaTime);
 			Vector3 strafe = transform.eulerAngles;
-			strafe.y = temp;
+			strafe.y = smoothedY;
 			transform.eulerAngles = strafe;
 			
 			rigidbody.AddRelativeForce(Vector3.forward * 2);
