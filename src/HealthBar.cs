@@ -15,9 +15,8 @@ public class HealthBar : MonoBehaviour
 				}else {
 						// Width is 0.3% of screen width per health point, so 100 health on a
 						// 1000-pixel screen is 300 pixels.
-						float l = player.Health * 0.003f * Screen.width;
 						Rect pixelInset = guiTexture.pixelInset;
-						pixelInset.width = l;
+						pixelInset.width = player.Health * 0.003f * Screen.width;
 						guiTexture.pixelInset = pixelInset;
 				}
 		}

@@ -93,39 +93,27 @@ public class HealthBar2 : MonoBehaviour
 		if ((this.SmoothHealth < Player.Health)) {
 			this.SmoothHealth++;
 		}
-		float x;
-		Rect pixelInset;
-		float p;
-		Rect pixelInset1;
-		float p2;
-		Rect pixelInset2;
-		float p3;
-		Rect pixelInset3;
 		// Healing: Bar2 shows the new health in green with Bar1 trailing at the smoothed value. At a
 		// steady health both bars show it.
 		if ((Player.Health >= this.SmoothHealth)) {
-			x = Player.Health * MaxLength * Screen.width;
-			pixelInset = Bar2.pixelInset;
-			pixelInset.width = x;
-			Bar2.pixelInset = pixelInset;
+			Rect bar2Inset = Bar2.pixelInset;
+			bar2Inset.width = Player.Health * MaxLength * Screen.width;
+			Bar2.pixelInset = bar2Inset;
 			Bar2.color = Color.green;
-			p = SmoothHealth * MaxLength * Screen.width;
-			pixelInset1 = Bar1.pixelInset;
-			pixelInset1.width = p;
-			Bar1.pixelInset = pixelInset1;
+			Rect bar1Inset = Bar1.pixelInset;
+			bar1Inset.width = SmoothHealth * MaxLength * Screen.width;
+			Bar1.pixelInset = bar1Inset;
 		}
 		// Damage: Bar1 drops at once to the real health, and the red Bar2 shrinks behind it from
 		// the smoothed value.
 		if ((Player.Health < this.SmoothHealth)) {
-			p2 = Player.Health * MaxLength * Screen.width;
-			pixelInset2 = Bar1.pixelInset;
-			pixelInset2.width = p2;
-			Bar1.pixelInset = pixelInset2;
+			Rect bar1Inset = Bar1.pixelInset;
+			bar1Inset.width = Player.Health * MaxLength * Screen.width;
+			Bar1.pixelInset = bar1Inset;
 			Bar2.color = Color.red;
-			p3 = this.SmoothHealth * MaxLength * Screen.width;
-			pixelInset3 = Bar2.pixelInset;
-			pixelInset3.width = p3;
-			Bar2.pixelInset = pixelInset3;
+			Rect bar2Inset = Bar2.pixelInset;
+			bar2Inset.width = this.SmoothHealth * MaxLength * Screen.width;
+			Bar2.pixelInset = bar2Inset;
 		}
 		
 		

@@ -11,28 +11,17 @@ public class MapCam : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate ()
 	{
-		Transform Player;
-		float x;
-		float p;
-		Vector3 position;
 		if (this.World.MapMode) {
-			Touch[] Touches;
-			int i;
-			int count;
-			float m;
 			if (Input.touchCount > 0) {
-				i = 0;
-				Touches = Input.touches;
-				for (count = Touches.Length; i < count; i++) {
+				Touch[] Touches = Input.touches;
+				for (int i = 0; i < Touches.Length; i++) {
 					// Drag is inverted and scaled by 2, so the map moves with the finger. x stays
 					// within -400 to 400 and z within -500 to 300.
-					m = Mathf.Clamp(this.transform.position.x + (Touches[i].deltaPosition.x * -2), -400, 400);
-					position = this.transform.position;
-					position.x = m;
+					Vector3 position = this.transform.position;
+					position.x = Mathf.Clamp(this.transform.position.x + (Touches[i].deltaPosition.x * -2), -400, 400);
 					this.transform.position = position;
-					m = Mathf.Clamp(this.transform.position.z + (Touches[i].deltaPosition.y * -2), -500, 300);
 					position = this.transform.position;
-					position.z = m;
+					position.z = Mathf.Clamp(this.transform.position.z + (Touches[i].deltaPosition.y * -2), -500, 300);
 					this.transform.position = position;
 				}
 			}
@@ -40,14 +29,12 @@ public class MapCam : MonoBehaviour
 			// Looked up again every step; while no player tagged object exists, the camera stays.
 			GameObject found = GameObject.FindWithTag("Player");
 			if (found == null) return;
-			Player = (Transform)found.GetComponent(typeof(Transform));
-			x = Player.position.x;
-			position = this.transform.position;
-			position.x = x;
+			Transform Player = (Transform)found.GetComponent(typeof(Transform));
+			Vector3 position = this.transform.position;
+			position.x = Player.position.x;
 			this.transform.position = position;
-			p = Player.position.z;
 			position = this.transform.position;
-			position.z = p;
+			position.z = Player.position.z;
 			this.transform.position = position;
 		}
 	}

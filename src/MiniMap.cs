@@ -31,9 +31,8 @@ public class MiniMap : MonoBehaviour
 		// The map camera sits at a fixed height of 100 above the pivot and copies only its yaw, so
 		// the map turns with the ship but never tilts.
 		MapCam.position = (new Vector3(CamPivot.position.x, 100, CamPivot.position.z));
-		float y = CamPivot.localEulerAngles.y;
 		Vector3 localEulerAngles = MapCam.localEulerAngles;
-		localEulerAngles.y = y;
+		localEulerAngles.y = CamPivot.localEulerAngles.y;
 		MapCam.localEulerAngles = localEulerAngles;
 		Color color = Mat.color;
 		color.a = transparency;
@@ -54,11 +53,10 @@ public class MiniMap : MonoBehaviour
 		else
 		{
 			Marker.transform.position = Objective;
-			float y2 = MapCam.localEulerAngles.y;
-			Vector3 localEulerAngles2 = Marker.transform.localEulerAngles;
-			localEulerAngles2.y = y2;
+			Vector3 markerAngles = Marker.transform.localEulerAngles;
+			markerAngles.y = MapCam.localEulerAngles.y;
 			// Matching the camera's yaw keeps the marker icon upright on the rotating map.
-			Marker.transform.localEulerAngles = localEulerAngles2;
+			Marker.transform.localEulerAngles = markerAngles;
 			Marker.GetComponent<Renderer>().sharedMaterial.mainTexture = MarkerTex;
 		}
 		if (Vector3.Distance(new Vector3(MapCam.position.x, 11, MapCam.position.z), Challenge) > MapRadius)
@@ -71,10 +69,9 @@ public class MiniMap : MonoBehaviour
 		else
 		{
 			ChallengeMarker.transform.position = Challenge;
-			float y3 = MapCam.localEulerAngles.y;
-			Vector3 localEulerAngles3 = ChallengeMarker.transform.localEulerAngles;
-			localEulerAngles3.y = y3;
-			ChallengeMarker.transform.localEulerAngles = localEulerAngles3;
+			Vector3 markerAngles = ChallengeMarker.transform.localEulerAngles;
+			markerAngles.y = MapCam.localEulerAngles.y;
+			ChallengeMarker.transform.localEulerAngles = markerAngles;
 			ChallengeMarker.GetComponent<Renderer>().sharedMaterial.mainTexture = MarkerTex;
 		}
 		if (ChallengeActive)

@@ -17,9 +17,9 @@ public class Ticker : MonoBehaviour
 		guiText.material.color = Col;
 		
 		// The caller's RGB is kept, and alpha restarts at zero for the fade in.
-		Color Col2 = guiText.material.color;
-		Col2.a = 0;
-		guiText.material.color = Col2;
+		Color faded = guiText.material.color;
+		faded.a = 0;
+		guiText.material.color = faded;
 		
 		StartCoroutine(Move());
 		
@@ -27,10 +27,9 @@ public class Ticker : MonoBehaviour
 		// fades out at the same rate.
 		while(guiText.material.color.a < 1)
 		{
-			float A = guiText.material.color.a + 0.05f;
-			Color Col3 = guiText.material.color;
-			Col3.a = A;
-			guiText.material.color = Col3;
+			faded = guiText.material.color;
+			faded.a += 0.05f;
+			guiText.material.color = faded;
 			yield return new WaitForFixedUpdate();
 		}
 		
@@ -38,10 +37,9 @@ public class Ticker : MonoBehaviour
 		
 		while(guiText.material.color.a > 0)
 		{
-			float A2 = guiText.material.color.a - 0.05f;
-			Color Col4 = guiText.material.color;
-			Col4.a = A2;
-			guiText.material.color = Col4;
+			faded = guiText.material.color;
+			faded.a -= 0.05f;
+			guiText.material.color = faded;
 			yield return new WaitForFixedUpdate();			
 		}
 	}
@@ -57,10 +55,9 @@ public class Ticker : MonoBehaviour
 		
 		while(transform.position.y < 0.95f)
 		{
-			float Y = transform.position.y + 0.001f;
-			Vector3 Pos2 = transform.position;
-			Pos2.y = Y;
-			transform.position = Pos2;
+			Pos = transform.position;
+			Pos.y += 0.001f;
+			transform.position = Pos;
 			yield return new WaitForFixedUpdate();
 		}
 	}
