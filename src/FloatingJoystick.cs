@@ -15,9 +15,8 @@ public class FloatingJoystick : MonoBehaviour
         // last one in the array wins.
         if (Input.touchCount > 0)
         {
-            int i = 0;
             Touch[] touches = Input.touches;
-            for (int touchTotal = touches.Length; i < touchTotal; i++)
+            for (int i = 0; i < touches.Length; i++)
             {
                 Touch touch = touches[i];
                 // A new touch in the left half and lower 70% of the screen re-centres the wheel on

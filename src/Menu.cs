@@ -21,36 +21,36 @@ public class Menu : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		Touch Touch;
+		Touch touch;
 		if (Input.touchCount > 0) {
 			// Only the first touch is read, so a second finger cannot press buttons.
-			Touch = Input.touches[0];
-			if (((this.MenuMode == "Closed") && (Touch.phase == TouchPhase.Began) && Pause.HitTest(Touch.position))) {
+			touch = Input.touches[0];
+			if (((this.MenuMode == "Closed") && (touch.phase == TouchPhase.Began) && Pause.HitTest(touch.position))) {
 				StartCoroutine(OpenMenu());
 			}
 			if ((this.MenuMode == "Open")) {
 				// Both the pause and the resume texture close the menu.
-				if (((Touch.phase == TouchPhase.Began) && Pause.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && Pause.HitTest(touch.position))) {
 					CloseMenu();
 				}
-				if (((Touch.phase == TouchPhase.Began) && Resume.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && Resume.HitTest(touch.position))) {
 					CloseMenu();
 				}
-				if (((Touch.phase == TouchPhase.Began) && New1.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && New1.HitTest(touch.position))) {
 					StartCoroutine(NewMenu());
 				}
-				if (((Touch.phase == TouchPhase.Began) && Credits.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && Credits.HitTest(touch.position))) {
 					StartCoroutine(CreditsMenu());
 				}
 				
-				if (((Touch.phase == TouchPhase.Began) && Exit.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && Exit.HitTest(touch.position))) {
 					ExitGame();
 				}
 			}
 			
 			if ((this.MenuMode == "Credits")) {
 				
-				if (((Touch.phase == TouchPhase.Began) && Back.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && Back.HitTest(touch.position))) {
 					GoBack();
 				}
 			}
@@ -58,11 +58,11 @@ public class Menu : MonoBehaviour
 			
 			if ((this.MenuMode == "New")) {
 				
-				if (((Touch.phase == TouchPhase.Began) && New2.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && New2.HitTest(touch.position))) {
 					New();
 				}
 				
-				if (((Touch.phase == TouchPhase.Began) && Back.HitTest(Touch.position))) {
+				if (((touch.phase == TouchPhase.Began) && Back.HitTest(touch.position))) {
 					GoBack();
 				}
 			}

@@ -100,12 +100,12 @@ public class PlayerCruiser : MonoBehaviour
 
 			// The stick's distance from centre. For example, a stick at (0.3, 0.4) gives 0.5,
 			// which is enough both to turn and to thrust.
-			float magnitude2 = Vector2.Distance(new Vector2(0, 0), moveJoystick.position);
+			float magnitude = Vector2.Distance(new Vector2(0, 0), moveJoystick.position);
 
 			////Handle Rotation of Char
 			Quaternion targetRotation;
 
-			if (magnitude2 <= 0)
+			if (magnitude <= 0)
 			{
 				
 			}
@@ -124,7 +124,7 @@ public class PlayerCruiser : MonoBehaviour
 			////Movement
 			 
 
-			if (magnitude2 <= 0.4f)
+			if (magnitude <= 0.4f)
 			{
 					
 				
@@ -137,7 +137,7 @@ public class PlayerCruiser : MonoBehaviour
 					// Thrust only starts past a 0.4 dead zone, so small stick movements turn the
 					// ship without driving it. The force scales with stick distance, e.g. 0.5 * 5
 					// = 2.5.
-					rigidbody.AddRelativeForce(Vector3.forward * magnitude2 * speed);
+					rigidbody.AddRelativeForce(Vector3.forward * magnitude * speed);
 
 				}
 			}

@@ -41,24 +41,22 @@ public class Quest0old : MonoBehaviour
 		{
 			// The fade overlay starts half transparent, so at 0.002 per fixed step it clears in
 			// about 250 steps.
-			Color w = Fade.color;  float a = 0.5f;  w.a = a;   Fade.color = w;
+			Color fade = Fade.color; fade.a = 0.5f; Fade.color = fade;
 			OceanSound.Play();
 			yield return new WaitForSeconds(3);
 			while (Fade.color.a > 0) {
 				// fade out
-				float z; Color y = Fade.color;
+				Color color = Fade.color;
 				// Alpha may overshoot below zero; the loop only tests for a value no longer above
 				// zero.
-				z = y.a - 0.002f;
-				Color x = Fade.color;
-				x.a = z;
-				Fade.color = x;
+				color.a -= 0.002f;
+				Fade.color = color;
 				yield return new WaitForFixedUpdate();
 			}
 			Fade.enabled = false;
 			while (Text.material.color.a < 1)
 			{
-				float z; Color y = Text.material.color;  z = y.a + 0.005f;  Color x = Text.material.color;  x.a = z;  Text.material.color = x;
+				Color color = Text.material.color; color.a += 0.005f; Text.material.color = color;
 				yield return new WaitForFixedUpdate();
 			}
 			// The Okay graphic fades up only after the text is fully opaque, so the player cannot
@@ -66,7 +64,7 @@ public class Quest0old : MonoBehaviour
 			Okay.enabled = true;
 			while(Okay.color.a < 0.5f)
 			{
-				Color w2 = Okay.color;  float z = w2.a + 0.01f; Color x = Okay.color;  x.a = z;  Okay.color = x;
+				Color color = Okay.color; color.a += 0.01f; Okay.color = color;
 				yield return new WaitForFixedUpdate();
 			}
 			OkayButton.enabled = true;
@@ -78,13 +76,11 @@ public class Quest0old : MonoBehaviour
 	{
 		while(MapTut.guiTexture.color.a > 0)
 		{
-			float z; Color y = MapTut.guiTexture.color;
-			z = y.a - 0.02f;
-			Color x = MapTut.guiTexture.color;
-			x.a = z;
-			 MapTut.guiTexture.color = x;
+			Color color = MapTut.guiTexture.color;
+			color.a -= 0.02f;
+			MapTut.guiTexture.color = color;
 			MapTut.transform.localScale-= new Vector3(0.008f,0.008f,0);
-			Color yy = MessageOkay.color;  float zz = yy.a - 0.04f; Color xx = MessageOkay.color;  xx.a = zz;  MessageOkay.color = xx;
+			Color okayColor = MessageOkay.color; okayColor.a -= 0.04f; MessageOkay.color = okayColor;
 			yield return new WaitForFixedUpdate();
 		}
 		    Joystick.enabled = true;
@@ -121,11 +117,9 @@ public class Quest0old : MonoBehaviour
 	{
 		while(NavTut.guiTexture.color.a > 0)
 		{
-			float z; Color y = NavTut.guiTexture.color;
-			z = y.a - 0.02f;
-			Color x = NavTut.guiTexture.color;
-			x.a = z;
-			 NavTut.guiTexture.color = x;
+			Color color = NavTut.guiTexture.color;
+			color.a -= 0.02f;
+			NavTut.guiTexture.color = color;
 			NavTut.transform.localScale-= new Vector3(0.008f,0.008f,0);
 			yield return new WaitForFixedUpdate();
 		}
@@ -138,11 +132,9 @@ public class Quest0old : MonoBehaviour
 		while(MapTut.guiTexture.color.a < 0.5f)
 		{
 			
-			float z; Color y = MapTut.guiTexture.color;
-			z = y.a + 0.02f;
-			Color x = MapTut.guiTexture.color;
-			x.a = z;
-			 MapTut.guiTexture.color = x;
+			Color color = MapTut.guiTexture.color;
+			color.a += 0.02f;
+			MapTut.guiTexture.color = color;
 			MapTut.transform.localScale +=new Vector3(0.008f,0.008f,0);
 			yield return new WaitForFixedUpdate();
 		}
@@ -150,7 +142,7 @@ public class Quest0old : MonoBehaviour
 		
 		while(MessageOkay.color.a < 0.5f)
 		{
-			float z; Color y = MessageOkay.color;  z = y.a + 0.02f;  Color x = MessageOkay.color;  x.a = z;  MessageOkay.color = x;
+			Color color = MessageOkay.color; color.a += 0.02f; MessageOkay.color = color;
 			yield return new WaitForFixedUpdate();
 		}
 		MessageOkayButton.enabled=true;
@@ -188,7 +180,7 @@ public class Quest0old : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		while (Okay.color.a > 0)
 		{
-			float z; Color y = Okay.color;  z = y.a - 0.005f;  Color x = Okay.color;  x.a = z;  Okay.color = x;
+			Color color = Okay.color; color.a -= 0.005f; Okay.color = color;
 			yield return new WaitForFixedUpdate();
 		}
 		Okay.enabled = false;
@@ -230,12 +222,12 @@ public class Quest0old : MonoBehaviour
 		MessageOkay.enabled = true;
 		while (Welcome.guiTexture.color.a < 0.5f)
 		{
-			Color y = Welcome.guiTexture.color;  float z = y.a + 0.02f;  Color x = Welcome.guiTexture.color;  x.a = z;  Welcome.guiTexture.color = x;
+			Color color = Welcome.guiTexture.color; color.a += 0.02f; Welcome.guiTexture.color = color;
 			Welcome.transform.localScale += new Vector3(0.008f,0.008f,0);
 			
 			// MessageOkay fades twice as fast as the panel, reaching 0.5 alpha after about 13
 			// steps while the panel needs 25.
-			Color yy = MessageOkay.color;  float zz = yy.a + 0.04f; Color xx = MessageOkay.color;  xx.a = zz;  MessageOkay.color = xx;
+			Color okayColor = MessageOkay.color; okayColor.a += 0.04f; MessageOkay.color = okayColor;
 			yield return new WaitForFixedUpdate();
 		}
 		MessageOkayButton.enabled=true;
@@ -245,9 +237,9 @@ public class Quest0old : MonoBehaviour
 		}
 		while (Welcome.guiTexture.color.a > 0)
 		{
-			float z; Color y = Welcome.guiTexture.color;  z = y.a - 0.02f;  Color x = Welcome.guiTexture.color;  x.a = z;  Welcome.guiTexture.color = x;
+			Color color = Welcome.guiTexture.color; color.a -= 0.02f; Welcome.guiTexture.color = color;
 			Welcome.transform.localScale -= new Vector3(0.008f,0.008f,0);
-			Color yy = MessageOkay.color;  float zz = yy.a - 0.04f; Color xx = MessageOkay.color;  xx.a = zz;  MessageOkay.color = xx;
+			Color okayColor = MessageOkay.color; okayColor.a -= 0.04f; MessageOkay.color = okayColor;
 			yield return new WaitForFixedUpdate();
 		}
 		Welcome.guiTexture.enabled=false;
@@ -257,7 +249,7 @@ public class Quest0old : MonoBehaviour
 		while (NavTut.guiTexture.color.a < 0.5f)
 		{
 			
-			float z; Color y = NavTut.guiTexture.color;  z = y.a + 0.02f;  Color x = NavTut.guiTexture.color;  x.a = z;  NavTut.guiTexture.color = x;
+			Color color = NavTut.guiTexture.color; color.a += 0.02f; NavTut.guiTexture.color = color;
 			NavTut.transform.localScale += new Vector3(0.008f,0.008f,0);
 			yield return new WaitForFixedUpdate();
 		}

@@ -13,9 +13,8 @@ public class QuestMessage : MonoBehaviour
         // while the game is paused.
         if (Time.timeScale > 0 && Button.enabled && Input.touchCount > 0)
         {
-            int i = 0;
             Touch[] touches = Input.touches;
-            for (int touchTotal = touches.Length; i < touchTotal; i++)
+            for (int i = 0; i < touches.Length; i++)
             {
                 if (touches[i].phase == TouchPhase.Began && Button.HitTest(touches[i].position))
                 {

@@ -71,19 +71,19 @@ public class ShipControlOld : MonoBehaviour
 			moveDirection.y = 0;
 			moveDirection.Normalize();
 			
-			// pos is the joystick deflection. Any deflection turns the ship, but thrust starts
-			// only above 0.4; with speed 5, a deflection of 0.6 pushes with force 3.
-			var pos = Vector2.Distance(new Vector2(0.0f, 0.0f), moveJoystick.position); //Joystick Position
+			// deflection is the joystick's distance from centre. Any deflection turns the ship, but
+			// thrust starts only above 0.4; with speed 5, a deflection of 0.6 pushes with force 3.
+			var deflection = Vector2.Distance(new Vector2(0.0f, 0.0f), moveJoystick.position); //Joystick Position
 			
 			// Rotate towards the target
 
-			if(pos>0 && moveJoystick.enabled){
+			if(deflection>0 && moveJoystick.enabled){
 				Quaternion rotation = Quaternion.LookRotation(moveDirection);
 				transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime);
 			}
 
-			if(pos>0.4f && moveJoystick.enabled){
-				rigidbody.AddRelativeForce(Vector3.forward*pos*speed);
+			if(deflection>0.4f && moveJoystick.enabled){
+				rigidbody.AddRelativeForce(Vector3.forward*deflection*speed);
 			}
 			
 			//Fire

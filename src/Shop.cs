@@ -33,23 +33,17 @@ public class Shop : MonoBehaviour
 			StartCoroutine(CloseShop());
 		}
 		if (Mode == "Open") {
-			Touch[] Touches;
-			int i;
-			int count;
-			float x;
 			Vector3 position;
 			if (Input.touchCount > 0) {
-				i = 0;
-				Touches = Input.touches;
-				for (count = Touches.Length; i < count; i++) {
+				Touch[] Touches = Input.touches;
+				for (int i = 0; i < Touches.Length; i++) {
 					// Only touches in the middle band of the screen (20% to 80% of the height)
 					// drag the ship row; 0.002 converts pixels of swipe to world units.
 					if (((Touches[i].position.y / Screen.height) > 0.2f) && ((Touches[i].position.y / Screen.height) < 0.8f)) {
-						x = Ships.position.x + (Touches[i].deltaPosition.x * 0.002f);
 						position = Ships.position;
 						// The clamp keeps the row between the first and last ship, a little past
 						// each snap point.
-						position.x = Mathf.Clamp(x, -0.9f, 0.66f);
+						position.x = Mathf.Clamp(Ships.position.x + (Touches[i].deltaPosition.x * 0.002f), -0.9f, 0.66f);
 						Ships.position = position;
 					}
 					// A touch in the bottom-left corner (below 20% height, left of 30% width)

@@ -98,12 +98,12 @@ public class gi : MonoBehaviour
 
 
 			// The stick's distance from centre, e.g. a stick at (0.3, 0.4) gives 0.5.
-			float magnitude2 = Vector2.Distance(new Vector2(0, 0), moveJoystick.position);
+			float magnitude = Vector2.Distance(new Vector2(0, 0), moveJoystick.position);
 
 			////Handle Rotation of Char
 			Quaternion targetRotation;
 
-			if (magnitude2 <= 0)
+			if (magnitude <= 0)
 			{
 				
 			}
@@ -120,7 +120,7 @@ public class gi : MonoBehaviour
 			////Movement
 			 
 
-			if (magnitude2 <= 0.4f)
+			if (magnitude <= 0.4f)
 			{
 					
 				
@@ -131,7 +131,7 @@ public class gi : MonoBehaviour
 				{
 						
 					// Past the 0.4 dead zone, the force scales with the stick, e.g. 0.5 * 5 = 2.5.
-					rigidbody.AddRelativeForce(Vector3.forward * magnitude2 * speed);
+					rigidbody.AddRelativeForce(Vector3.forward * magnitude * speed);
 
 				}
 			}
