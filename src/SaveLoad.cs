@@ -164,43 +164,43 @@ public class SaveLoad : MonoBehaviour {
 			// copy, named with Unity's "(Clone)" suffix, is destroyed first so the quest exists
 			// once.
 			Destroy(GameObject.Find("Quest0(Clone)"));
-			Instantiate(Quest0, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest0, Vector3.zero, Quaternion.identity);
 		}
 		
 		if (PlayerPrefs.GetString("Quest1") == "Active"){
 			Destroy(GameObject.Find("Quest1(Clone)"));
-			Instantiate(Quest1, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest1, Vector3.zero, Quaternion.identity);
 		}
 		
 		if (PlayerPrefs.GetString("Quest2") == "Active"){
 			Destroy(GameObject.Find("Quest2(Clone)"));
-			Instantiate(Quest2, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest2, Vector3.zero, Quaternion.identity);
 		}
 		
 		// Quests 3, 4 and 6 have a second stage stored as "Active2".
 		if (PlayerPrefs.GetString("Quest3") == "Active" || PlayerPrefs.GetString("Quest3") == "Active2"){
 			Destroy(GameObject.Find("Quest3(Clone)"));
-			Instantiate(Quest3, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest3, Vector3.zero, Quaternion.identity);
 		}
 		
 		if (PlayerPrefs.GetString("Quest4") == "Active" || PlayerPrefs.GetString("Quest4") == "Active2"){
 			Destroy(GameObject.Find("Quest4(Clone)"));
-			Instantiate(Quest4, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest4, Vector3.zero, Quaternion.identity);
 		}
 		
 		if (PlayerPrefs.GetString("Quest5") == "Active"){
 			Destroy(GameObject.Find("Quest5(Clone)"));
-			Instantiate(Quest5, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest5, Vector3.zero, Quaternion.identity);
 		}
 		
 		if (PlayerPrefs.GetString("Quest6") == "Active" || PlayerPrefs.GetString("Quest6") == "Active2"){
 			Destroy(GameObject.Find("Quest6(Clone)"));
-			Instantiate(Quest6, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest6, Vector3.zero, Quaternion.identity);
 		}
 		
 		if (PlayerPrefs.GetString("Quest7") == "Active"){
 			Destroy(GameObject.Find("Quest7(Clone)"));
-			Instantiate(Quest7, new Vector3(0,0,0), Quaternion.identity);
+			Instantiate(Quest7, Vector3.zero, Quaternion.identity);
 		}
 		
 		//Music
