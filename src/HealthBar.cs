@@ -8,7 +8,7 @@ public class HealthBar : MonoBehaviour
 		public virtual void Update ()
 		{
 				
-				if ((player == null)) {
+				if (player == null) {
 						// Looked up lazily, because the player may not exist on the first frame.
 						GameObject found = GameObject.FindWithTag("Player");
 						if (found) player = (ShipControl)found.GetComponent(typeof(ShipControl));

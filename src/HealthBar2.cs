@@ -21,7 +21,7 @@ public class HealthBar2 : MonoBehaviour
 	public virtual void Update ()
 	{
 		
-		if ((Player == null)) {
+		if (Player == null) {
 			GameObject found = GameObject.FindWithTag("Player");
 			if (found == null) return;
 			Player = (ShipControl)found.GetComponent(typeof(ShipControl));
@@ -29,7 +29,7 @@ public class HealthBar2 : MonoBehaviour
 		// Only these five MaxHealth values set a segment layout; any other value keeps the last
 		// MaxLength and segment state. Larger maxima use a shorter length per point so the bar
 		// fits.
-		if ((Player.MaxHealth == 50)) {
+		if (Player.MaxHealth == 50) {
 			MaxLength = 0.00230f;
 			Seg2.enabled = true;
 			Seg3.enabled = false;
@@ -38,7 +38,7 @@ public class HealthBar2 : MonoBehaviour
 			Seg6.enabled = false;
 			Seg2.texture = End;
 		}
-		if ((Player.MaxHealth == 100)) {
+		if (Player.MaxHealth == 100) {
 			MaxLength = 0.0020f;
 			Seg2.enabled = true;
 			Seg3.enabled = true;
@@ -48,7 +48,7 @@ public class HealthBar2 : MonoBehaviour
 			Seg2.texture = Seg;
 			Seg3.texture = End;
 		}
-		if ((Player.MaxHealth == 150)) {
+		if (Player.MaxHealth == 150) {
 			MaxLength = 0.00185f;
 			Seg2.enabled = true;
 			Seg3.enabled = true;
@@ -59,7 +59,7 @@ public class HealthBar2 : MonoBehaviour
 			Seg3.texture = Seg;
 			Seg4.texture = End;
 		}
-		if ((Player.MaxHealth == 200)) {
+		if (Player.MaxHealth == 200) {
 			MaxLength = 0.0018f;
 			Seg2.enabled = true;
 			Seg3.enabled = true;
@@ -71,7 +71,7 @@ public class HealthBar2 : MonoBehaviour
 			Seg4.texture = Seg;
 			Seg5.texture = End;
 		}
-		if ((Player.MaxHealth == 250)) {
+		if (Player.MaxHealth == 250) {
 			MaxLength = 0.00177f;
 			Seg2.enabled = true;
 			Seg3.enabled = true;
@@ -87,15 +87,15 @@ public class HealthBar2 : MonoBehaviour
 		
 		// SmoothHealth steps one point per frame toward the real health, giving the bar its
 		// animation.
-		if ((this.SmoothHealth > Player.Health)) {
+		if (this.SmoothHealth > Player.Health) {
 			this.SmoothHealth--;
 		}
-		if ((this.SmoothHealth < Player.Health)) {
+		if (this.SmoothHealth < Player.Health) {
 			this.SmoothHealth++;
 		}
 		// Healing: Bar2 shows the new health in green with Bar1 trailing at the smoothed value. At a
 		// steady health both bars show it.
-		if ((Player.Health >= this.SmoothHealth)) {
+		if (Player.Health >= this.SmoothHealth) {
 			Rect bar2Inset = Bar2.pixelInset;
 			bar2Inset.width = Player.Health * MaxLength * Screen.width;
 			Bar2.pixelInset = bar2Inset;
@@ -106,7 +106,7 @@ public class HealthBar2 : MonoBehaviour
 		}
 		// Damage: Bar1 drops at once to the real health, and the red Bar2 shrinks behind it from
 		// the smoothed value.
-		if ((Player.Health < this.SmoothHealth)) {
+		if (Player.Health < this.SmoothHealth) {
 			Rect bar1Inset = Bar1.pixelInset;
 			bar1Inset.width = Player.Health * MaxLength * Screen.width;
 			Bar1.pixelInset = bar1Inset;

@@ -25,44 +25,44 @@ public class Menu : MonoBehaviour
 		if (Input.touchCount > 0) {
 			// Only the first touch is read, so a second finger cannot press buttons.
 			touch = Input.touches[0];
-			if (((this.MenuMode == "Closed") && (touch.phase == TouchPhase.Began) && Pause.HitTest(touch.position))) {
+			if ((this.MenuMode == "Closed") && (touch.phase == TouchPhase.Began) && Pause.HitTest(touch.position)) {
 				StartCoroutine(OpenMenu());
 			}
-			if ((this.MenuMode == "Open")) {
+			if (this.MenuMode == "Open") {
 				// Both the pause and the resume texture close the menu.
-				if (((touch.phase == TouchPhase.Began) && Pause.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && Pause.HitTest(touch.position)) {
 					CloseMenu();
 				}
-				if (((touch.phase == TouchPhase.Began) && Resume.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && Resume.HitTest(touch.position)) {
 					CloseMenu();
 				}
-				if (((touch.phase == TouchPhase.Began) && New1.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && New1.HitTest(touch.position)) {
 					StartCoroutine(NewMenu());
 				}
-				if (((touch.phase == TouchPhase.Began) && Credits.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && Credits.HitTest(touch.position)) {
 					StartCoroutine(CreditsMenu());
 				}
 				
-				if (((touch.phase == TouchPhase.Began) && Exit.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && Exit.HitTest(touch.position)) {
 					ExitGame();
 				}
 			}
 			
-			if ((this.MenuMode == "Credits")) {
+			if (this.MenuMode == "Credits") {
 				
-				if (((touch.phase == TouchPhase.Began) && Back.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && Back.HitTest(touch.position)) {
 					GoBack();
 				}
 			}
 			
 			
-			if ((this.MenuMode == "New")) {
+			if (this.MenuMode == "New") {
 				
-				if (((touch.phase == TouchPhase.Began) && New2.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && New2.HitTest(touch.position)) {
 					New();
 				}
 				
-				if (((touch.phase == TouchPhase.Began) && Back.HitTest(touch.position))) {
+				if ((touch.phase == TouchPhase.Began) && Back.HitTest(touch.position)) {
 					GoBack();
 				}
 			}

@@ -52,7 +52,7 @@ public class Shop : MonoBehaviour
 						Refill.Open();
 					}
 				}
-			} else if ((Ships.position.x > 0.35f)) {
+			} else if (Ships.position.x > 0.35f) {
 				position = Ships.position;
 				position.x = Mathf.SmoothStep(Ships.position.x, 0.5f, (Time.deltaTime * 20));
 				Ships.position = position;
@@ -67,7 +67,7 @@ public class Shop : MonoBehaviour
 				position.x = Mathf.SmoothStep(Ships.position.x, - 0.13f, (Time.deltaTime * 20));
 				Ships.position = position;
 				CurrentShip = 3;
-			} else if ((Ships.position.x < - 0.28f)) {
+			} else if (Ships.position.x < - 0.28f) {
 				position = Ships.position;
 				position.x = Mathf.SmoothStep(Ships.position.x, - 0.454f, (Time.deltaTime * 20));
 				Ships.position = position;
@@ -84,7 +84,7 @@ public class Shop : MonoBehaviour
 		Mode = "Opening";
 		Color color;
 		// Fade to half-dark first so the culling-mask swap happens hidden behind the fader.
-		while ((this.Fader.color.a < 0.5f)) {
+		while (this.Fader.color.a < 0.5f) {
 			color = this.Fader.color;
 			color.a = Mathf.Lerp(this.Fader.color.a, 0.6f, (Time.deltaTime * 10));
 			this.Fader.color = color;
@@ -94,7 +94,7 @@ public class Shop : MonoBehaviour
 		this.Gui.Disable();
 		
 		// Lerping toward -0.1 rather than 0 lets alpha actually cross zero and end the loop.
-		while ((this.Fader.color.a >0)) {
+		while (this.Fader.color.a >0) {
 			color = this.Fader.color;
 			color.a = Mathf.Lerp(this.Fader.color.a, - 0.1f, (Time.deltaTime * 10));
 			this.Fader.color = color;
@@ -113,7 +113,7 @@ public class Shop : MonoBehaviour
 		Mode = "Closing";
 		Color color;
 		
-		while ((this.Fader.color.a < 0.5f)) {
+		while (this.Fader.color.a < 0.5f) {
 			color = this.Fader.color;
 			color.a = Mathf.Lerp(this.Fader.color.a, 0.6f, (Time.deltaTime * 10));
 			this.Fader.color = color;
@@ -132,7 +132,7 @@ public class Shop : MonoBehaviour
 			Camera.main.cullingMask = WorldLayers; 	
 			this.Gui.Enable();
 		}
-		while ((this.Fader.color.a >0)) {
+		while (this.Fader.color.a >0) {
 			color = this.Fader.color;
 			color.a = Mathf.Lerp(this.Fader.color.a, - 0.1f, (Time.deltaTime * 10));
 			this.Fader.color = color;

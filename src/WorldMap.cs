@@ -18,10 +18,10 @@ public class WorldMap : MonoBehaviour
 	{
 		// Both checks read Hit in the same frame; ToMap clears it first, so the second branch does
 		// not also fire.
-		if ((MapButton.Hit && (!MapMode))) {
+		if (MapButton.Hit && (!MapMode)) {
 			ToMap();
 		}
-		if ((MapButton.Hit && MapMode)) {
+		if (MapButton.Hit && MapMode) {
 			StartCoroutine(ToWorld());
 		}
 	}
