@@ -9,7 +9,7 @@ public class AmmoCount : MonoBehaviour {
 		// Finds the player's cannons by the Player tag; the count shows from the next frame on.
 		if(player == null){
 			GameObject found = GameObject.FindWithTag("Player");
-			if(found) player = (Cannons)(found.GetComponent(typeof(Cannons)));
+			if(found) player = (Cannons)found.GetComponent(typeof(Cannons));
 		}
 		else{
 			guiText.text = player.Ammo.ToString();

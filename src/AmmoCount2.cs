@@ -14,7 +14,7 @@ public class AmmoCount2 : MonoBehaviour {
 		if(player == null){
 			GameObject found = GameObject.FindWithTag("Player");
 			if(found == null) return;
-			player = (Cannons)(found.GetComponent(typeof(Cannons)));
+			player = (Cannons)found.GetComponent(typeof(Cannons));
 		}
 		else{
 			guiText.text = player.Ammo.ToString() + "/" + player.MaxAmmo.ToString();

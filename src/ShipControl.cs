@@ -29,19 +29,19 @@ public class ShipControl : MonoBehaviour
 		public void Start ()
 		{
 			//Get the joystick script
-			moveJoystick = (FloatingJoystick)(GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick)));
+			moveJoystick = (FloatingJoystick)GameObject.Find("Joystick").GetComponent(typeof(FloatingJoystick));
 
 
 			//We'll be using the camera later so get it here!
-			cameraTransform = (Transform)(GameObject.Find("CameraPivot").GetComponent(typeof(Transform)));
+			cameraTransform = (Transform)GameObject.Find("CameraPivot").GetComponent(typeof(Transform));
 
-			Forward = (Button)(GameObject.Find("FireForward").GetComponent(typeof(Button)));
-			Right = (Button)(GameObject.Find("FireRight").GetComponent(typeof(Button)));
-			Left = (Button) (GameObject.Find("FireLeft").GetComponent(typeof(Button)));
+			Forward = (Button)GameObject.Find("FireForward").GetComponent(typeof(Button));
+			Right = (Button)GameObject.Find("FireRight").GetComponent(typeof(Button));
+			Left = (Button)GameObject.Find("FireLeft").GetComponent(typeof(Button));
 
-			Store = (Shop) (GameObject.Find("Shop").GetComponent(typeof(Shop)));
+			Store = (Shop)GameObject.Find("Shop").GetComponent(typeof(Shop));
 
-			MsgTicker = (Ticker)(GameObject.Find("Ticker").GetComponent(typeof(Ticker)));
+			MsgTicker = (Ticker)GameObject.Find("Ticker").GetComponent(typeof(Ticker));
 
 
 		}
